@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as Program does, on a fresh data folder, and types commands into it.</summary>
+sealed class Session
+{
+    readonly StringWriter output = new StringWriter();
+    public readonly string Data;
+    public readonly Commands Game;
+
+    public Session(int devices = 1, string data = null, params (string key, object value)[] saved)
+    {
+        Data = data ?? Path.Combine(Path.GetTempPath(), "cargame-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Data);
+        if (saved.Length > 0)
+            File.WriteAllLines(Path.Combine(Data, "device1.prefs"), saved.Select(p =>
+                (p.value is int ? "i" : p.value is float ? "f" : "s") + "\t" + p.key + "\t" + Convert.ToString(p.value, System.Globalization.CultureInfo.InvariantCulture)));
+        Game = new Commands(devices, Data, output);
+    }
+
+    public Session Run(params string[] lines)
+    {
+        foreach (string line in lines) Game.Run(line);
+        return this;
+    }
+
+    /// <summary>What device K shows now, a line a thing.</summary>
+    public List<string> Screen(int device = 1)
+    {
+        output.GetStringBuilder().Clear();
+        Game.Run("@" + device + " screen");
+        return output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries).Select(l => l.TrimEnd('\r')).ToList();
+    }
+
+    public object Saved(string key, int device = 1) { return Game.Phone(device).SavedPref(key); }
+
+    /// <summary>A player who has already made a name, with the starting money and cars.</summary>
+    public static (string, object)[] Player(int money = 867725562)
+    {
+        return new (string, object)[] { ("user", "Ann"), ("moneyData", money), ("fuel", 186f), ("taxi", 1), ("vwpolo", 1), ("control", 1), ("volume", 1f), ("checkUserData", 1) };
+    }
+}
