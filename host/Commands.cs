@@ -61,6 +61,7 @@ public sealed class Commands
                 Find(words[1]).GetComponent<Slider>().value = Number(words[2]);
                 break;
             case "key":
+                foreach (GameControll keyboard in UnityEngine.Object.FindObjectsOfType<GameControll>()) keyboard.enabled = true;
                 Input.SetKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]), words[2] == "down");
                 break;
             case "tilt":
@@ -73,7 +74,9 @@ public sealed class Commands
                 Input.SetTouch(null);
                 break;
             case "enter":
-                UnityEngine.Physics.Enter(LocalCar(), Find(rest));
+                GameObject car = LocalCar(), zone = Find(rest);
+                car.transform.position = zone.transform.position;
+                UnityEngine.Physics.Enter(car, zone);
                 break;
             case "leave":
                 UnityEngine.Physics.Leave(LocalCar(), Find(rest));
@@ -132,6 +135,12 @@ public sealed class Commands
                     lines.Add("textmesh " + Path(g) + ": " + mesh.text);
                 else if (c is AudioSource sound && sound.isPlaying) lines.Add("sound " + sound.clip.name);
             }
+        foreach (GameObject car in GameObject.FindGameObjectsWithTag("car"))
+        {
+            Vector3 at = car.transform.position;
+            lines.Add(string.Format(CultureInfo.InvariantCulture, "car {0}{1} at {2:0.0} {3:0.0} {4:0.0} speed {5:0.0}", car.name,
+                car.GetComponent<NetworkIdentity>().isLocalPlayer ? " (mine)" : "", at.x, at.y, at.z, car.GetComponent<Rigidbody>().velocity.magnitude));
+        }
         lines.AddRange(device.ads.Select(a => "ad " + a));
         return lines;
     }
