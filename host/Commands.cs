@@ -133,13 +133,16 @@ public sealed class Commands
                 else if (c is InputField field && Shown(field)) lines.Add("input " + g.name + ": " + field.text);
                 else if (c is TextMesh mesh && (g.GetComponent<MeshRenderer>() == null || g.GetComponent<MeshRenderer>().enabled))
                     lines.Add("textmesh " + Path(g) + ": " + mesh.text);
-                else if (c is AudioSource sound && sound.isPlaying) lines.Add("sound " + sound.clip.name);
+                else if (c is AudioSource sound && sound.isPlaying) lines.Add(Describe(sound));
+                else if (c is LensFlare flare && flare.enabled) lines.Add("flare " + Path(g) + " " + flare.brightness.ToString("0.00", CultureInfo.InvariantCulture));
+                else if (c is ParticleSystem smoke && smoke.isPlaying) lines.Add("smoke " + Path(g));
             }
         foreach (GameObject car in GameObject.FindGameObjectsWithTag("car"))
         {
             Vector3 at = car.transform.position;
-            lines.Add(string.Format(CultureInfo.InvariantCulture, "car {0}{1} at {2:0.0} {3:0.0} {4:0.0} speed {5:0.0}", car.name,
-                car.GetComponent<NetworkIdentity>().isLocalPlayer ? " (mine)" : "", at.x, at.y, at.z, car.GetComponent<Rigidbody>().velocity.magnitude));
+            Vector3 turn = car.transform.eulerAngles;
+            lines.Add(string.Format(CultureInfo.InvariantCulture, "car {0}{1} at {2:0.0} {3:0.0} {4:0.0} heading {5:0} roll {6:0} speed {7:0.0}", car.name,
+                car.GetComponent<NetworkIdentity>().isLocalPlayer ? " (mine)" : "", at.x, at.y, at.z, turn.y, turn.z, car.GetComponent<Rigidbody>().velocity.magnitude));
         }
         lines.AddRange(device.ads.Select(a => "ad " + a));
         return lines;
@@ -149,6 +152,14 @@ public sealed class Commands
     {
         Transform root = g.transform.root;
         return root == g.transform ? g.name : root.gameObject.name + "/" + g.name;
+    }
+
+    static string Describe(AudioSource sound)
+    {
+        string line = "sound " + sound.clip.name;
+        if (sound.pitch != 1) line += " pitch=" + sound.pitch.ToString("0.00", CultureInfo.InvariantCulture);
+        if (sound.volume != 1) line += " volume=" + sound.volume.ToString("0.00", CultureInfo.InvariantCulture);
+        return line;
     }
 
     static string Describe(Image image)

@@ -180,7 +180,7 @@ namespace UnityEngine
             {
                 float rolling = speed / (2 * Mathf.PI * w.radius) * 60f;
                 float spare = Math.Abs(w.motorTorque) - w.forwardFriction.stiffness * GripPerStiffness;
-                w.rpm = rolling + (grounded && spare > 0 ? Math.Sign(w.motorTorque) * spare * 2f : 0);
+                w.rpm = rolling + (grounded && spare > 0 ? Math.Sign(w.motorTorque) * spare * 3f : 0);
             }
         }
     }

@@ -39,6 +39,26 @@ sealed class Session
 
     public object Saved(string key, int device = 1) { return Game.Phone(device).SavedPref(key); }
 
+    /// <summary>The line about device K's own car.</summary>
+    public string MyCar(int device = 1) { return Screen(device).Single(l => l.StartsWith("car ") && l.Contains("(mine)")); }
+
+    /// <summary>A number that follows the word on a screen line.</summary>
+    public static float After(string line, string word)
+    {
+        string[] w = line.Split(' ');
+        return float.Parse(w[System.Array.IndexOf(w, word) + 1], System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>How far a heading turned, in degrees, right positive.</summary>
+    public static float Turn(float before, float after) { return ((after - before) % 360 + 540) % 360 - 180; }
+
+    /// <summary>A script of device K's own car, as the scene holds it.</summary>
+    public T OnMyCar<T>(int device = 1)
+    {
+        Device.Current = Game.Phone(device);
+        return GameObject.FindGameObjectWithTag("controlcenter").GetComponent<FindLocalCar>().localPlayer.GetComponent<T>();
+    }
+
     /// <summary>A player who has already made a name, with the starting money and cars.</summary>
     public static (string, object)[] Player(int money = 867725562)
     {
