@@ -95,6 +95,11 @@ public sealed class Commands
                 output.Flush();
                 break;
             case "quit":
+                foreach (Device phone in Device.All.Where(d => !d.stopped))
+                {
+                    Device.Current = phone;
+                    Application.Quit();
+                }
                 Ended = true;
                 break;
             default:

@@ -309,7 +309,13 @@ static partial class Scenes
         Make("Wall").With<BoxCollider>();
         Zone("FuelStation", "fuel").At(1000, 200, 700);
         Zone("FuelStation2", "fuel").At(250, 200, 400);
-        string[] garages = { "garage", "garage1", "garage2", "garage3", "garage4", "garage5", "garage6", "garage7", "garage8", "garage9", "garage10", "garage11" };
-        foreach (string g in garages) Zone(g + "Door", "garage", Make(g));
+        float[,] garages = { { 1440.4f, 220f, 1255f }, { 176f, 200.2f, 399f }, { 1688.4f, 200.2f, 535.9f }, { 1918f, 211.8f, 214.3f },
+            { 1901.4f, 205f, 1788.8f }, { 1227f, 200.3f, 927f }, { 524.8f, 296.5f, 1245f }, { 174f, 200.3f, 63.5f }, { 120.5f, 202.4f, 1917f },
+            { 693.2f, 204.8f, 81.3f }, { 870.9f, 200.2f, 275f }, { 1056f, 200.2f, 715.8f } };
+        for (int i = 0; i < 12; i++)
+        {
+            string g = i == 0 ? "garage" : "garage" + i;
+            Zone(g + "Door", "garage", Make(g).At(garages[i, 0], garages[i, 1], garages[i, 2]));
+        }
     }
 }

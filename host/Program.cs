@@ -17,6 +17,7 @@ static class Program
         var game = new Commands(devices, data, Console.Out);
         string line;
         while (!game.Ended && (line = Console.ReadLine()) != null) game.Run(line);
+        game.Run("quit");
         return 0;
     }
 }
