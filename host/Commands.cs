@@ -141,6 +141,7 @@ public sealed class Commands
                 else if (c is AudioSource sound && sound.isPlaying) lines.Add(Describe(sound));
                 else if (c is LensFlare flare && flare.enabled) lines.Add("flare " + Path(g) + " " + flare.brightness.ToString("0.00", CultureInfo.InvariantCulture));
                 else if (c is ParticleSystem smoke && smoke.isPlaying) lines.Add("smoke " + Path(g));
+                else if (c is ReflectionProbe probe && probe.customBakedTexture != null) lines.Add("reflection " + probe.customBakedTexture.name);
             }
         foreach (GameObject car in GameObject.FindGameObjectsWithTag("car"))
         {
@@ -149,6 +150,7 @@ public sealed class Commands
             lines.Add(string.Format(CultureInfo.InvariantCulture, "car {0}{1} at {2:0.0} {3:0.0} {4:0.0} heading {5:0} roll {6:0} speed {7:0.0}", car.name,
                 car.GetComponent<NetworkIdentity>().isLocalPlayer ? " (mine)" : "", at.x, at.y, at.z, turn.y, turn.z, car.GetComponent<Rigidbody>().velocity.magnitude));
         }
+        if (device.skybox != null) lines.Add("sky " + device.skybox.name + ", " + device.lightmaps[0].lightmapColor.name);
         lines.AddRange(device.ads.Select(a => "ad " + a));
         return lines;
     }

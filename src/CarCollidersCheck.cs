@@ -286,9 +286,9 @@ public class CarCollidersCheck : MonoBehaviour
             {
                 if (races[currentRace].racestarted)
                 {
-                    races[currentRace].setOrderCheckPoint(checkpointorder);
-
                     checkpointorder++;
+
+                    races[currentRace].setOrderCheckPoint(checkpointorder);
 
                     soundEffects[5].Play();
                 }

@@ -20,6 +20,7 @@ public class MyLightMap : MonoBehaviour {
    private void Awake()
     {
         initializeLights();
+        setLight(dataLight.getLightData());
     }
 	void Update () {
         // GetKey fires every frame while held, reloading all textures on each of those frames.

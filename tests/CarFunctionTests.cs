@@ -56,7 +56,7 @@ public class CarFunctionTests
         foreach (string view in new[] { "CarView0", "CarView1", "CarView2", "Main Camera" })
         {
             s.Run("tap CameraView backCameraUp");
-            Assert.Equal("camera " + view, s.Screen()[1]);
+            Assert.Equal("camera " + view, s.Screen().Single(l => l.StartsWith("camera ")));
         }
         s.Run("tap Horn carHorn");
         Assert.Contains("sound horn", s.Screen());
