@@ -17,8 +17,8 @@ sealed class Session
     {
         Data = data ?? Path.Combine(Path.GetTempPath(), "cargame-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Data);
-        if (saved.Length > 0)
-            File.WriteAllLines(Path.Combine(Data, "device1.prefs"), saved.Select(p =>
+        for (int d = 1; d <= devices && saved.Length > 0; d++)
+            File.WriteAllLines(Path.Combine(Data, "device" + d + ".prefs"), saved.Select(p =>
                 (p.value is int ? "i" : p.value is float ? "f" : "s") + "\t" + p.key + "\t" + Convert.ToString(p.value, System.Globalization.CultureInfo.InvariantCulture)));
         Game = new Commands(devices, Data, output);
     }
