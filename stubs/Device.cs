@@ -33,6 +33,7 @@ namespace UnityEngine
         internal readonly List<Object> destroyQueue = new List<Object>();
         internal readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
         internal readonly List<Action> frameEnd = new List<Action>();
+        internal readonly List<Action> inbox = new List<Action>();
         internal bool building, inFixed;
         internal readonly Networking.NetState net = new Networking.NetState();
         /// <summary>Where the device listens on the in-memory network.</summary>
@@ -147,6 +148,9 @@ namespace UnityEngine
                 LoadScene(name);
                 then?.Invoke();
             }
+            List<Action> arrived = inbox.ToList();
+            inbox.Clear();
+            foreach (Action a in arrived) a();
             List<MonoBehaviour> all = Behaviours().ToList();
             foreach (MonoBehaviour b in all)
                 if (!b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy)
@@ -230,7 +234,7 @@ namespace UnityEngine
         /// <summary>Runs every running device for that much game time, one frame at a time.</summary>
         public static void Run(double seconds)
         {
-            int frames = Math.Max(1, (int)Math.Round(seconds / Time.frameTime));
+            int frames = Math.Max(1, (int)Math.Ceiling(seconds / Time.frameTime - 1e-3));
             for (int i = 0; i < frames; i++)
             {
                 Time.now += Time.frameTime;

@@ -121,6 +121,9 @@ namespace UnityEngine.Networking
         internal readonly Dictionary<uint, GameObject> serverObjects = new Dictionary<uint, GameObject>();
         internal readonly Dictionary<uint, GameObject> clientObjects = new Dictionary<uint, GameObject>();
 
+        /// <summary>Hands the work to the device's loop: it runs at the start of the device's next frame.</summary>
+        internal static void Deliver(Device device, Action work) { device.inbox.Add(() => On(device, work)); }
+
         /// <summary>Runs the work as the given device, as if its own loop had received it.</summary>
         internal static void On(Device device, Action work)
         {
@@ -145,7 +148,7 @@ namespace UnityEngine.Networking
             Device server = connection.server;
             if (!server.net.serverActive || !server.net.connections.Contains(connection)) return false;
             byte[] bytes = NetworkWriter.Of(msg);
-            NetState.On(server, () =>
+            NetState.Deliver(server, () =>
             {
                 if (server.net.serverHandlers.TryGetValue(msgType, out NetworkMessageDelegate h))
                     h(new NetworkMessage { msgType = msgType, conn = connection, reader = new NetworkReader(bytes) });
@@ -155,11 +158,70 @@ namespace UnityEngine.Networking
 
         internal void Receive(short msgType, byte[] bytes)
         {
-            NetState.On(connection.client, () =>
+            NetState.Deliver(connection.client, () =>
             {
                 if (handlers.TryGetValue(msgType, out NetworkMessageDelegate h))
                     h(new NetworkMessage { msgType = msgType, conn = connection, reader = new NetworkReader(bytes) });
             });
+        }
+    }
+
+    /// <summary>
+    /// Where the build's weaver step sends each [Command] and [ClientRpc] method before its body:
+    /// true means the call was carried (or dropped) and the body must not run here.
+    /// </summary>
+    public static class Remote
+    {
+        static object arriving;
+        static string arrivingMethod;
+
+        /// <summary>On a client the local player's command goes to the server's copy; the host runs it at once.</summary>
+        public static bool Command(NetworkBehaviour target, string method, object[] args)
+        {
+            if (Arrived(target, method)) return false;
+            Device here = Device.Current;
+            if (here.net.serverActive) return false;
+            NetworkClient client = here.net.client;
+            if (client == null || !target.isLocalPlayer) return true;
+            Device server = client.connection.server;
+            NetState.Deliver(server, () => Run(server.net.serverObjects, target, method, args));
+            return true;
+        }
+
+        /// <summary>On the server the call runs on every client's copy, the host's own included.</summary>
+        public static bool ClientRpc(NetworkBehaviour target, string method, object[] args)
+        {
+            if (Arrived(target, method)) return false;
+            Device here = Device.Current;
+            if (!here.net.serverActive) return true;
+            foreach (NetworkConnection c in here.net.connections.ToList())
+                NetState.Deliver(c.client, () => Run(c.client.net.clientObjects, target, method, args));
+            return true;
+        }
+
+        static bool Arrived(NetworkBehaviour target, string method)
+        {
+            if (!ReferenceEquals(arriving, target) || arrivingMethod != method) return false;
+            arriving = null;
+            return true;
+        }
+
+        static GameObject CopyOf(Dictionary<uint, GameObject> objects, GameObject original)
+        {
+            NetworkIdentity id = original == null ? null : original.GetComponent<NetworkIdentity>();
+            return id != null && objects.TryGetValue(id.netId.Value, out GameObject copy) ? copy : original;
+        }
+
+        static void Run(Dictionary<uint, GameObject> objects, NetworkBehaviour target, string method, object[] args)
+        {
+            GameObject copy = CopyOf(objects, target.gameObject);
+            if (copy == null) return;
+            Component there = copy.components.FirstOrDefault(c => c.GetType() == target.GetType());
+            if (there == null) return;
+            object[] mapped = args.Select(a => a is GameObject g ? CopyOf(objects, g) : a).ToArray();
+            arriving = there;
+            arrivingMethod = method;
+            Messages.Call(there, method, mapped);
         }
     }
 

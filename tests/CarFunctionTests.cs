@@ -58,7 +58,7 @@ public class CarFunctionTests
             s.Run("tap CameraView backCameraUp");
             Assert.Equal("camera " + view, s.Screen().Single(l => l.StartsWith("camera ")));
         }
-        s.Run("tap Horn carHorn");
+        s.Run("tap Horn carHorn", "wait 0.05");
         Assert.Contains("sound horn", s.Screen());
     }
 

@@ -58,7 +58,7 @@ public class GameTests
         var s = SinglePlayer().Run("enter garage1Door", "wait 0.1");
         for (int i = 0; i < 2; i++) s.Run("tap Garage enterGarage", "tap uiExitChangeCar exitChangeCarMenu", "wait 0.1");
         Assert.DoesNotContain("ad interstitial", s.Screen());
-        s.Run("tap Garage enterGarage", "wait 0.04");
+        s.Run("tap Garage enterGarage", "wait 0.03");
         Assert.Contains("ad interstitial", s.Screen());
         s.Run("wait 0.1");
         Assert.DoesNotContain("ad interstitial", s.Screen());
