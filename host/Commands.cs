@@ -82,7 +82,8 @@ public sealed class Commands
                 UnityEngine.Physics.Leave(LocalCar(), Find(rest));
                 break;
             case "hit":
-                UnityEngine.Physics.Hit(LocalCar(), Find(rest));
+                GameObject mine = LocalCar();
+                UnityEngine.Physics.Hit(mine, Find(rest, mine));
                 break;
             case "ground":
                 UnityEngine.Physics.Ground(LocalCar().GetComponent<Rigidbody>(), Find(rest).GetComponent<Collider>());
@@ -109,10 +110,10 @@ public sealed class Commands
 
     static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
-    /// <summary>An object of the aimed device by its name, else by its tag; active ones first.</summary>
-    static GameObject Find(string nameOrTag)
+    /// <summary>An object of the aimed device by its name, else by its tag; active ones first; never the one left out.</summary>
+    static GameObject Find(string nameOrTag, GameObject leftOut = null)
     {
-        List<GameObject> all = Device.Current.SceneObjects().OrderBy(g => g.activeInHierarchy ? 0 : 1).ToList();
+        List<GameObject> all = Device.Current.SceneObjects().Where(g => g != leftOut).OrderBy(g => g.activeInHierarchy ? 0 : 1).ToList();
         return all.FirstOrDefault(g => g.name == nameOrTag) ?? all.FirstOrDefault(g => g.tag == nameOrTag)
             ?? throw new ArgumentException("no object " + nameOrTag);
     }
@@ -137,7 +138,7 @@ public sealed class Commands
                 else if (c is Image image && Shown(image)) lines.Add(Describe(image));
                 else if (c is InputField field && Shown(field)) lines.Add("input " + g.name + ": " + field.text);
                 else if (c is TextMesh mesh && (g.GetComponent<MeshRenderer>() == null || g.GetComponent<MeshRenderer>().enabled))
-                    lines.Add("textmesh " + Path(g) + ": " + mesh.text);
+                    lines.Add("textmesh " + Path(g) + ": " + mesh.text + (mesh.color.ToString() == "white" ? "" : " (" + mesh.color + ")"));
                 else if (c is AudioSource sound && sound.isPlaying) lines.Add(Describe(sound));
                 else if (c is LensFlare flare && flare.enabled) lines.Add("flare " + Path(g) + " " + flare.brightness.ToString("0.00", CultureInfo.InvariantCulture));
                 else if (c is ParticleSystem smoke && smoke.isPlaying) lines.Add("smoke " + Path(g));

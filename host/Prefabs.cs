@@ -56,6 +56,7 @@ static class Prefabs
         car.With<Rigidbody>(r => { r.mass = 1000f; r.centerOfMass = new Vector3(0, 0.5f, 0); });
         car.With<BoxCollider>();
         car.With<NetworkIdentity>();
+        car.With<NetworkTransform>();
         car.With<Car>();
         car.With<InputCar>();
         car.With<GearBox>();

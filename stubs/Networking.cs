@@ -344,6 +344,22 @@ namespace UnityEngine.Networking
         public NetworkConnection clientAuthorityOwner { get { return null; } }
     }
 
+    /// <summary>Keeps every other device's copy of its object where the owner's copy is.</summary>
+    public class NetworkTransform : MonoBehaviour
+    {
+        void LateUpdate()
+        {
+            NetworkIdentity id = gameObject.GetComponent<NetworkIdentity>();
+            if (id == null || !id.isLocalPlayer) return;
+            foreach (Device d in Device.All)
+                if (d != gameObject.device && d.net.clientObjects.TryGetValue(id.netId.Value, out GameObject copy) && copy != null)
+                {
+                    copy.transform.position = transform.position;
+                    copy.transform.rotation = transform.rotation;
+                }
+        }
+    }
+
     public class NetworkBehaviour : MonoBehaviour
     {
         NetworkIdentity Identity { get { return gameObject == null ? null : gameObject.GetComponent<NetworkIdentity>(); } }

@@ -13,6 +13,7 @@ public class LobbyTests
     {
         var s = new Session(devices, null, Session.Player(1000));
         for (int d = 1; d <= devices; d++) s.Run("@" + d + " tap uistart upStartGame");
+        s.Run("@2 tap uisettings upSettingsButton", "@2 type inputfieldsettings Bob", "@2 tap oksettings upOkButton");
         return s;
     }
 
