@@ -29,20 +29,10 @@ static partial class Scenes
         Image(choose, "selectcar").gameObject.With<ChangeCarMainMenu>().GetComponent<Image>().sprite = Resources.Load<Sprite>("SelectCar/taxipng");
         Image(choose, "singleplayerbg");
         Image(choose, "multiplayerbg");
-        Button(choose, "uisingleplayer", intro);
-        Button(choose, "uimultiplayer", intro).With<MultiplayerGames>();
-        Button(choose, "uijoingame", intro);
-        Button(choose, "uistartserver", intro);
-        Button(choose, "uistartgame", intro);
-        Button(choose, "uiquit", intro);
-        Button(choose, "uichooseleft", intro);
-        Button(choose, "uichooseright", intro);
-        Button(choose, "buy", intro);
-        Button(choose, "uisettings", intro);
-        Button(choose, "chooseleftmulti", intro);
-        Button(choose, "chooserightmulti", intro);
-        Button(choose, "localbtn", intro);
-        Button(choose, "onlinebtn", intro);
+        foreach (string button in new[] { "uisingleplayer", "uimultiplayer", "uijoingame", "uistartserver", "uistartgame", "uiquit", "uichooseleft",
+            "uichooseright", "buy", "uisettings", "chooseleftmulti", "chooserightmulti", "localbtn", "onlinebtn" })
+            Button(choose, button, intro);
+        GameObject.Find("uimultiplayer").With<MultiplayerGames>();
         Image(choose, "locked");
         Image(choose, "multiplayerselectcar");
         Text(choose, "uicarname");
@@ -70,11 +60,7 @@ static partial class Scenes
         Button(first, "next", intro);
 
         Canvas settings = Canvas("Settings", "settingscanvas");
-        Button(settings, "butonnsteering", intro);
-        Button(settings, "steeringwheel", intro);
-        Button(settings, "tiltsteering", intro);
-        Button(settings, "backbutton", intro);
-        Button(settings, "oksettings", intro);
+        foreach (string button in new[] { "butonnsteering", "steeringwheel", "tiltsteering", "backbutton", "oksettings" }) Button(settings, button, intro);
         Make("inputfieldsettings", "inputfieldsettings", settings.gameObject, true).With<InputField>();
         Make("volumeslider", "volumeslider", settings.gameObject, true).With<Slider>();
         Text(settings, "volumetext");
