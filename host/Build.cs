@@ -51,7 +51,7 @@ static class Build
     public static GameObject Zone(string name, string tag, GameObject parent = null)
     {
         GameObject g = Make(name, tag, parent);
-        g.With<BoxCollider>(c => c.isTrigger = true);
+        g.With<BoxCollider>();
         return g;
     }
 }

@@ -304,7 +304,6 @@ namespace UnityEngine
     {
         internal static double now;
         internal static float frameTime = 1f / 30f;
-        public static float time { get { return (float)now; } }
         public static float deltaTime { get { return Device.Current != null && Device.Current.inFixed ? fixedDeltaTime : frameTime; } }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedDeltaTime { get { return 0.02f; } }
@@ -396,6 +395,5 @@ namespace UnityEngine.SceneManagement
     {
         /// <summary>The host's scene builders by scene name.</summary>
         public static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        public static void LoadScene(string name) { Device.Current.RequestScene(name); }
     }
 }

@@ -245,7 +245,6 @@ namespace UnityEngine.Networking
     public static class NetworkServer
     {
         static NetState S { get { return Device.Current.net; } }
-        public static bool active { get { return S.serverActive; } }
 
         public static void Reset()
         {
@@ -364,7 +363,6 @@ namespace UnityEngine.Networking
     {
         NetworkIdentity Identity { get { return gameObject == null ? null : gameObject.GetComponent<NetworkIdentity>(); } }
         public bool isLocalPlayer { get { NetworkIdentity i = Identity; return i != null && i.isLocalPlayer; } }
-        public bool isServer { get { return Device.Current.net.serverActive; } }
         public NetworkInstanceId netId { get { NetworkIdentity i = Identity; return i == null ? default(NetworkInstanceId) : i.netId; } }
         public NetworkConnection connectionToClient { get { NetworkIdentity i = Identity; return i == null ? null : i.connectionToClient; } }
         public virtual void OnStartLocalPlayer() { }

@@ -50,8 +50,6 @@ namespace UnityEngine
         {
             return (T)(Object)((GameObject)(Object)original).Clone(position, rotation);
         }
-
-        public override string ToString() { return name; }
     }
 
     public sealed class GameObject : Object
@@ -189,7 +187,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return owner.GetComponentsInChildren<T>(); }
-        public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -237,8 +234,6 @@ namespace UnityEngine
             Step(c);
             return c;
         }
-
-        public void StopAllCoroutines() { routines.Clear(); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {

@@ -20,7 +20,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger;
     }
 
     public class BoxCollider : Collider { }
