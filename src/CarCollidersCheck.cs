@@ -140,7 +140,8 @@ public class CarCollidersCheck : MonoBehaviour
     {
         // Every child of "Races" needs a RaceControl. Checkpoint parents must be named "Race"
         // followed by the child index, to match the lookup in OnTriggerEnter.
-        races = new RaceControl[GameObject.Find("Races").transform.childCount];
+        GameObject racesRoot = GameObject.Find("Races");//Hidden online, where there are no offline races.
+        races = new RaceControl[racesRoot == null ? 0 : racesRoot.transform.childCount];
         buttonrace = GameObject.FindGameObjectWithTag("enterrace").GetComponent<StartRace>();
         racesInGame = races.Length;
         for (int i = 0; i < races.Length; i++)

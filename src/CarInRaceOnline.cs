@@ -350,7 +350,8 @@ public class CarInRaceOnline : MonoBehaviour {
                 onlineRacesManagment[i] = races[i].GetComponent<OnlineRaceControl>();
             }
 
-            sendRequestToSyncRaceData();
+            if (races.Length > 0)//Offline there are no online races to sync.
+                sendRequestToSyncRaceData();
         }
     }
 

@@ -20,8 +20,8 @@ public class FindLocalCar : MonoBehaviour
     private void LateUpdate()
     {
         // Keeps searching until the local car has spawned, since it may appear after this object
-        // starts.
-        if (localPlayer == null || !isPlayerFound)
+        // starts, and again when a replaced car is no longer the local player.
+        if (localPlayer == null || !isPlayerFound || !localPlayer.GetComponent<PlayerInfoOnline>().isLocalPlayer)
         {
             findLocalPlayer();
         }

@@ -127,7 +127,7 @@ public class OnlineRaceControl : MonoBehaviour
                         driversfinished[i] = driver;
                         // One showResults runs per finisher; each recounts and may end the race or
                         // start the 60 second limit.
-                        StartCoroutine(showResults());
+                        StartCoroutine(showResults(driver));
 
                         break;
                     }
@@ -159,7 +159,7 @@ public class OnlineRaceControl : MonoBehaviour
 
     }//end of time left
 
-    public IEnumerator showResults()
+    public IEnumerator showResults(GameObject finisher)
     {
         bool endedrace = false;
         int driversInRace = 0;
@@ -182,10 +182,9 @@ public class OnlineRaceControl : MonoBehaviour
                 }
             }
         }
-        // Pays by finishing index: 1st 3000, 2nd 1500, 3rd 500, 4th and 5th nothing. This runs on
-        // every showResults call after the local player has finished, so later finishers trigger
-        // it again.
-        if (this.gameObject.name == localPlayer.GetComponent<CarInRaceOnline>().raceName && localPlayer.GetComponent<CarInRaceOnline>().isRaceFinished)
+        // Pays by finishing index: 1st 3000, 2nd 1500, 3rd 500, 4th and 5th nothing. Only the
+        // showResults of the local player's own finish pays, so each driver is paid once.
+        if (this.gameObject.name == localPlayer.GetComponent<CarInRaceOnline>().raceName && localPlayer.GetComponent<CarInRaceOnline>().isRaceFinished && finisher == localPlayer)
         {
             for (int i = 0; i < driversfinished.Length; i++)
             {

@@ -70,6 +70,7 @@ public class PoliceBusted : MonoBehaviour
             userdata.setMoney(money);
             hideMenu();
         }
+        data.money = money;
         ads.ShowTimeLeftToShowAD();
     }
 

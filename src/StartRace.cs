@@ -73,7 +73,8 @@ public class StartRace : MonoBehaviour {
 
         // Race indices follow the child order of "Races" and must match the cases in
         // setRealNameOfRace and RaceControl children.
-        races = new GameObject[GameObject.Find("Races").transform.childCount];
+        GameObject racesRoot = GameObject.Find("Races");//Hidden online, where there are no offline races.
+        races = new GameObject[racesRoot == null ? 0 : racesRoot.transform.childCount];
 
         timer.enabled = false;
 

@@ -270,8 +270,12 @@ namespace UnityEngine.Networking
             return true;
         }
 
+        /// <summary>The new object becomes the connection's player; the one it replaces is no longer the owner's local player.</summary>
         public static bool ReplacePlayerForConnection(NetworkConnection conn, GameObject player, short playerControllerId)
         {
+            foreach (GameObject old in S.serverObjects.Values.Where(g => g != null && g.GetComponent<NetworkIdentity>().connectionToClient == conn).ToList())
+                if (conn.client.net.clientObjects.TryGetValue(old.GetComponent<NetworkIdentity>().netId.Value, out GameObject copy) && copy != null)
+                    copy.GetComponent<NetworkIdentity>().isLocalPlayer = false;
             Spawn(player, conn);
             return true;
         }

@@ -81,6 +81,7 @@ public class FuelGarageTests
         Assert.StartsWith("car VWPolo(Clone) (mine) at 1918.0 211.8 214.3 heading 284", Assert.Single(screen, l => l.StartsWith("car ")));
         s.Run("tap EngineStartStop turnOnOffCar", "wait 2", "tap Gas gasOn", "wait 2");
         Assert.True(Session.After(s.MyCar(), "speed") > 3);
+        Assert.Empty(s.Exceptions());
 
         s.Run("enter garageDoor", "wait 0.1", "tap Garage enterGarage", "tap uiLeftChangeCar leftChange", "tap uiOkChangeCar onOkClick", "tap uiOkChangeCar upOkClick", "wait 0.5");
         Assert.StartsWith("car TaxiCar(Clone) (mine) at 1440.4 220.0 1255.0 heading 236", s.MyCar());

@@ -29,6 +29,7 @@ public class GameTests
         string car = Assert.Single(screen, l => l.StartsWith("car "));
         Assert.StartsWith("car VWPolo(Clone) (mine) at ", car);
         Assert.Contains(SpawnPoints, p => car.Contains(" at " + p + " "));
+        Assert.Empty(s.Exceptions());
     }
 
     [Fact]

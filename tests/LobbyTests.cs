@@ -41,6 +41,7 @@ public class LobbyTests
         var screen = s.Screen(2);
         Assert.Contains("text NameofServer: Arena", screen);
         Assert.Contains("text PlayerOnServer: 1/5", screen);
+        Assert.Empty(s.Exceptions());
 
         var local = Hosting("localMultiplayer").Run("@2 tap uimultiplayer upMultiplayer", "wait 2", "@2 tap localbtn clickLocalServers");
         Assert.Equal("scene Game", local.Screen()[0]);

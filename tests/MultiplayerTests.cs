@@ -100,6 +100,7 @@ public class MultiplayerTests
         Assert.Contains("text InGameMoney: $ 1000 +1500", s.Screen(1));
         s.Run("wait 3", "@1 tap OnlineRaceOK OKUP");
         Assert.Equal(2500, s.Saved("moneyData", 1));
+        Assert.Equal(4000, s.Saved("moneyData", 2));
         Assert.DoesNotContain(s.Screen(1), l => l.StartsWith("text ResultName"));
     }
 

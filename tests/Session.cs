@@ -9,7 +9,7 @@ using UnityEngine;
 /// <summary>Starts the game as Program does, on a fresh data folder, and types commands into it.</summary>
 sealed class Session
 {
-    readonly StringWriter output = new StringWriter();
+    readonly StringWriter output = new StringWriter(), errors = new StringWriter();
     public readonly string Data;
     public readonly Commands Game;
 
@@ -20,8 +20,12 @@ sealed class Session
         for (int d = 1; d <= devices && saved.Length > 0; d++)
             File.WriteAllLines(Path.Combine(Data, "device" + d + ".prefs"), saved.Select(p =>
                 (p.value is int ? "i" : p.value is float ? "f" : "s") + "\t" + p.key + "\t" + Convert.ToString(p.value, System.Globalization.CultureInfo.InvariantCulture)));
+        Console.SetError(errors);
         Game = new Commands(devices, Data, output);
     }
+
+    /// <summary>The exceptions written to standard error so far, a line each.</summary>
+    public List<string> Exceptions() { return errors.ToString().Split('\n').Where(l => l.Contains("Exception")).ToList(); }
 
     public Session Run(params string[] lines)
     {

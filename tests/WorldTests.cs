@@ -127,6 +127,8 @@ public class WorldTests
         Assert.DoesNotContain("sound siren", screen);
         Assert.Contains("sound police lost", screen);
         Assert.DoesNotContain("image uipolice", screen);
+        s.Run("tap MenuButton upMenu", "tap ExitToMenu upExitToMenu", "wait 0.5");
+        Assert.Equal(900, s.Saved("moneyData"));
     }
 
     [Fact]
