@@ -133,6 +133,16 @@ namespace UnityEngine
             return ActiveObjects().SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.awoken).ToList();
         }
 
+        static void StartNew(IEnumerable<MonoBehaviour> behaviours)
+        {
+            foreach (MonoBehaviour b in behaviours)
+                if (!b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy)
+                {
+                    b.started = true;
+                    Messages.Call(b, "Start");
+                }
+        }
+
         static bool Live(MonoBehaviour b) { return b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy; }
 
         /// <summary>One frame of the engine's loop for this device.</summary>
@@ -150,14 +160,11 @@ namespace UnityEngine
             }
             List<Action> arrived = inbox.ToList();
             inbox.Clear();
+            // What spawned here before this frame starts before the messages that followed it are handled.
+            StartNew(Behaviours());
             foreach (Action a in arrived) a();
             List<MonoBehaviour> all = Behaviours().ToList();
-            foreach (MonoBehaviour b in all)
-                if (!b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy)
-                {
-                    b.started = true;
-                    Messages.Call(b, "Start");
-                }
+            StartNew(all);
             fixedTime += deltaTime;
             while (fixedTime >= Time.fixedDeltaTime - 1e-6)
             {
@@ -313,12 +320,13 @@ namespace UnityEngine
     {
         public static int targetFrameRate { set { if (value > 0) Time.frameTime = 1f / value; } }
 
-        /// <summary>OnApplicationQuit on the device's scripts, then the device stops.</summary>
+        /// <summary>OnApplicationQuit on the device's scripts, a host's clients lose it, then the device stops.</summary>
         public static void Quit()
         {
             Device d = Device.Current;
             foreach (GameObject g in d.SceneObjects().ToList())
                 foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList()) Messages.Call(b, "OnApplicationQuit");
+            if (d.net.serverActive) d.net.manager.DropClients();
             d.SavePrefs();
             d.stopped = true;
         }

@@ -450,8 +450,7 @@ namespace UnityEngine.Networking
         public void StopHost()
         {
             NetState net = Here.net;
-            foreach (NetworkConnection c in net.connections.ToList())
-                if (c.client != Here) NetState.On(c.client, () => c.client.net.manager.Dropped());
+            DropClients();
             net.serverActive = false;
             net.connections.Clear();
             net.serverObjects.Clear();
@@ -470,6 +469,20 @@ namespace UnityEngine.Networking
                         if (g != null && g.GetComponent<NetworkIdentity>().connectionToClient == conn) NetworkServer.Destroy(g);
                 });
             Dropped();
+        }
+
+        /// <summary>The host leaves: every other device connected to it loses its host.</summary>
+        internal void DropClients()
+        {
+            foreach (NetworkConnection c in Here.net.connections.ToList())
+                if (c.client != Here) NetState.On(c.client, () => c.client.net.manager.LostHost(c));
+        }
+
+        /// <summary>A client that lost its host stays in the online scene if its migration manager says so, else drops.</summary>
+        void LostHost(NetworkConnection conn)
+        {
+            NetworkMigrationManager migration = gameObject.GetComponent<NetworkMigrationManager>();
+            if (migration == null || !migration.LostHostOnClient(conn)) Dropped();
         }
 
         /// <summary>The client side of a disconnect: OnClientDisconnect, then the offline scene.</summary>
@@ -507,7 +520,9 @@ namespace UnityEngine.Networking
             net.serverActive = true;
             var conn = new NetworkConnection(here, here);
             net.connections.Add(conn);
+            NetworkClient old = net.client;
             manager.client = net.client = new NetworkClient(conn);
+            if (old != null) foreach (var handler in old.handlers) net.client.handlers[handler.Key] = handler.Value;
             foreach (var pair in net.clientObjects.ToList())
             {
                 if (pair.Value == null) continue;
@@ -516,6 +531,20 @@ namespace UnityEngine.Networking
                 if (id.isLocalPlayer) { id.connectionToClient = conn; id.owner = here; }
             }
             return true;
+        }
+
+        /// <summary>The host is gone: the other players' objects are put away, then the script chooses the scene.</summary>
+        internal bool LostHostOnClient(NetworkConnection conn)
+        {
+            NetState net = gameObject.device.net;
+            foreach (var pair in net.clientObjects.ToList())
+                if (pair.Value != null && !pair.Value.GetComponent<NetworkIdentity>().isLocalPlayer)
+                {
+                    pair.Value.SetActive(false);
+                    net.clientObjects.Remove(pair.Key);
+                }
+            OnClientDisconnectedFromHost(conn, out SceneChangeOption sceneChange);
+            return sceneChange == SceneChangeOption.StayInOnlineScene;
         }
 
         protected virtual void OnClientDisconnectedFromHost(NetworkConnection conn, out SceneChangeOption sceneChange)

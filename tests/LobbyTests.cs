@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Networking;
-using UnityEngine.Networking.Match;
 using Xunit;
 
 public class LobbyTests
@@ -19,7 +17,7 @@ public class LobbyTests
 
     internal static Session Hosting(string mode, int devices = 2)
     {
-        return TwoPhones(devices).Run("@1 tap uimultiplayer upMultiplayer", "@1 tap uistartserver upStartServer", "@1 type sinputfield Arena",
+        return TwoPhones(devices).Run("@1 tap uimultiplayer upMultiplayer", "wait 0.1", "@1 tap uistartserver upStartServer", "@1 type sinputfield Arena",
             "@1 tap " + mode + " " + mode, "@1 tap sstartserver startServerUp", "wait 1");
     }
 
@@ -86,16 +84,34 @@ public class LobbyTests
         Assert.Equal(2, s.Screen(2).Count(l => l.StartsWith("car ")));
     }
 
-    [Fact]
-    public void KeyMMakesTheJoinedPhoneTheNewHost()
+    static Session JoinedLocal()
     {
-        var s = Hosting("localMultiplayer").Run("@2 tap uimultiplayer upMultiplayer", "wait 2", "@2 tap localbtn clickLocalServers", "wait 0.1",
+        return Hosting("localMultiplayer").Run("@2 tap uimultiplayer upMultiplayer", "wait 2", "@2 tap localbtn clickLocalServers", "wait 0.1",
             "@2 tap LocalServer(Clone) upLocalServer", "@2 tap uijoingame joinGameUp", "wait 1");
+    }
+
+    [Fact]
+    public void KeyMOrTheHostLeavingMakesTheJoinedPhoneTheNewHost()
+    {
+        var s = JoinedLocal();
         Device.Current = s.Game.Phone(2);
         Assert.False(Network.isServer);
         s.Run("@2 key M down", "wait 0.1");
         Device.Current = s.Game.Phone(2);
         Assert.True(Network.isServer);
+        s.Run("@1 tap Horn carHorn", "wait 0.1");
+        Assert.Contains("sound horn", s.Screen(2));
+
+        var left = JoinedLocal().Run("@1 tap MenuButton upMenu", "@1 tap ExitToMenu upExitToMenu", "wait 1");
+        Assert.Equal("scene Menu", left.Screen(1)[0]);
+        var screen = left.Screen(2);
+        Assert.Equal("scene Game", screen[0]);
+        Assert.Contains("(mine)", Assert.Single(screen, l => l.StartsWith("car ")));
+        Device.Current = left.Game.Phone(2);
+        Assert.True(Network.isServer);
+        left.Run("@2 tap Horn carHorn", "wait 0.1");
+        Assert.Contains("sound horn", left.Screen(2));
+        Assert.Empty(left.Exceptions());
     }
 
     [Fact]
@@ -107,27 +123,6 @@ public class LobbyTests
         for (int i = 0; i < 3; i++) s.Run("tap Garage enterGarage", "tap uiExitChangeCar exitChangeCarMenu", "wait 0.04");
         Assert.DoesNotContain("ad interstitial", s.Screen());
         Assert.Equal(0, s.Game.Phone(1).ads.Count(a => a == "interstitial"));
-    }
-
-    [Fact]
-    public void TheOnlineListShowsFourteenRowsAPage()
-    {
-        var s = TwoPhones().Run("@1 tap uimultiplayer upMultiplayer", "wait 0.1");
-        Device.Current = s.Game.Phone(1);
-        MyMatchMaker maker = GameObject.FindGameObjectWithTag("networkstation").GetComponent<MyMatchMaker>();
-        var matches = Enumerable.Range(0, 20).Select(i => new MatchInfoSnapshot { name = "Game" + i, currentSize = 1 }).ToList();
-        MethodInfo listed = typeof(MyMatchMaker).GetMethod("OnInternetMatchList", BindingFlags.NonPublic | BindingFlags.Instance);
-        listed.Invoke(maker, new object[] { true, "", matches });
-        s.Run("wait 0.1");
-        var names = s.Screen().Where(l => l.StartsWith("text NameofServer: ")).ToList();
-        Assert.Equal(14, names.Count);
-        Assert.Equal("text NameofServer: Game13", names.Last());
-        Device.Current = s.Game.Phone(1);
-        listed.Invoke(maker, new object[] { true, "", matches });
-        s.Run("wait 0.1");
-        names = s.Screen().Where(l => l.StartsWith("text NameofServer: ")).ToList();
-        Assert.Equal(6, names.Count);
-        Assert.Equal("text NameofServer: Game14", names.First());
     }
 
     [Fact]

@@ -4,11 +4,14 @@ using Xunit;
 
 public class MultiplayerTests
 {
-    /// <summary>Ann hosts an online game and Bob (phone 2) joins it.</summary>
-    static Session Joined()
+    /// <summary>Ann hosts an online game and Bob (phone 2), then Cid (phone 3) if there is one, join it.</summary>
+    static Session Joined(int devices = 2)
     {
-        return LobbyTests.Hosting("onlineMultiplayer")
-            .Run("@2 tap uimultiplayer upMultiplayer", "wait 0.1", "@2 tap Server(Clone) up", "@2 tap uijoingame joinGameUp", "wait 1");
+        var s = LobbyTests.Hosting("onlineMultiplayer", devices);
+        if (devices > 2) s.Run("@3 tap uisettings upSettingsButton", "@3 type inputfieldsettings Cid", "@3 tap oksettings upOkButton");
+        for (int d = 2; d <= devices; d++)
+            s.Run("@" + d + " tap uimultiplayer upMultiplayer", "wait 0.1", "@" + d + " tap Server(Clone) up", "@" + d + " tap uijoingame joinGameUp", "wait 1");
+        return s;
     }
 
     [Fact]
@@ -25,6 +28,11 @@ public class MultiplayerTests
         Assert.Contains("textmesh Main Camera/MarkerName0: Ann", s.Screen(2));
         s.Run("@2 enter FuelStation", "wait 0.1");
         Assert.DoesNotContain(s.Screen(1), l => l.StartsWith("textmesh Main Camera/MarkerName0"));
+
+        var three = Joined(3);
+        Assert.Contains("textmesh TaxiCar(Clone)/Name: Cid", three.Screen(2));
+        Assert.Contains("textmesh TaxiCar(Clone)/Name: Bob", three.Screen(3));
+        Assert.Empty(three.Exceptions());
     }
 
     [Fact]
