@@ -1,4 +1,4 @@
-// The engine host's Menu scene, built in code: the title, choose, settings, first-time,
+// The engine host's Menu scene, built in code: the title, choose, game mode, settings, first-time,
 // create-server and loading canvases with their buttons, the database, the network station and
 // the local broadcaster. Each button object carries the script whose handlers it fires.
 using UnityEngine;
@@ -41,6 +41,12 @@ static partial class Scenes
         Text(choose, "uiuser");
         Text(choose, "multicarname");
         Text(choose, "logmessage");
+
+        Canvas modes = Canvas("GameModeMenu");
+        modes.enabled = false;
+        Image back = Image(modes, "GameModeBack");
+        back.gameObject.With<GameModeCanvas>(g => { g.mainMenu = choose; g.gameModeMenu = modes; g.backButton = back; });
+        Button(choose, "GameMode", intro).GetComponent<ControlSceernCanvas1>().gamemode = modes;
 
         GameObject online = Make("OnlineGames", "serversui", choose.gameObject, true);
         Make("onlinegame", "onlinegame", online, true);

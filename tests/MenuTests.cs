@@ -91,6 +91,21 @@ public class MenuTests
     }
 
     [Fact]
+    public void TheGameModeMenuOpensAndGoesBack()
+    {
+        var s = new Session(saved: Session.Player()).Run("tap uistart upStartGame", "tap GameMode upGameModeButton");
+        var screen = s.Screen();
+        Assert.Contains("canvas GameModeMenu", screen);
+        Assert.Contains("image GameModeBack", screen);
+        Assert.DoesNotContain("canvas ChooseMenu", screen);
+        s.Run("tap GameModeBack upBackButton");
+        screen = s.Screen();
+        Assert.Contains("canvas ChooseMenu", screen);
+        Assert.DoesNotContain("canvas GameModeMenu", screen);
+        Assert.Empty(s.Exceptions());
+    }
+
+    [Fact]
     public void QuitEndsTheProgram()
     {
         var s = new Session(saved: Session.Player()).Run("tap uistart upStartGame", "tap uiquit upQuitGame");
