@@ -72,7 +72,7 @@ public class Car : MonoBehaviour
         BrakingABS(dataOnline.motor, dataOnline.forwardOrBackward);
 
         // limitSpeed runs after BrakingABS, so its drag and maxGas override the values BrakingABS
-        // set in the same step.
+        // set in the same step, except the lower maxGas of reversing.
         limitSpeed(dataOnline.speed);
 
         antiRoll(dataOnline.steer);
@@ -117,8 +117,8 @@ public class Car : MonoBehaviour
 
     public void motorAndSteer(float steer, float motor)
     {
-        // A zero input is skipped and leaves the last angle and torque on the wheel. Releasing the
-        // controls therefore keeps the previous steer angle and drive torque.
+        // A zero steer input is skipped and leaves the last angle on the wheel. A zero motor input
+        // takes the drive torque off, so released gas or the speed cap stops driving the car.
         if (steer > 0.0f || steer < 0.0f)
         {
             wheels[0].steerAngle = steer;
@@ -132,6 +132,11 @@ public class Car : MonoBehaviour
             wheels[2].motorTorque = motor;
             wheels[3].motorTorque = motor;
 
+        }
+        else
+        {
+            wheels[2].motorTorque = 0f;
+            wheels[3].motorTorque = 0f;
         }
 
 
@@ -379,7 +384,7 @@ public class Car : MonoBehaviour
             dataOnline.maxGas = 0.0f;
             dataOnline.rigid.drag = brakes;
         }
-        else
+        else if (!dataOnline.isReverse)
         {
             dataOnline.maxGas = dataOnline.finalGas;
         }

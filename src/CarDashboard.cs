@@ -32,6 +32,9 @@ public class CarDashboard : MonoBehaviour
 
     private GameObject localPlayer;
 
+    private Coroutine espBlink;
+    private Coroutine signalBlink;
+
     private bool onetime = false;
     private bool onetimeCar = false;
 
@@ -42,6 +45,10 @@ public class CarDashboard : MonoBehaviour
         if (localPlayer == null)
         {
             localPlayer = GameObject.FindGameObjectWithTag("controlcenter").GetComponent<FindLocalCar>().localPlayer;
+            if (localPlayer == null)
+            {
+                return;
+            }
             LensFlare[] playersGameObject = localPlayer.GetComponentsInChildren<LensFlare>();
             int signal = 0;
             int light = 0;
@@ -69,6 +76,10 @@ public class CarDashboard : MonoBehaviour
         if (localPlayer == null)
         {
             localPlayer = GameObject.FindGameObjectWithTag("controlcenter").GetComponent<FindLocalCar>().localPlayer;
+            if (localPlayer == null)
+            {
+                return;
+            }
             LensFlare[] playersGameObject = localPlayer.GetComponentsInChildren<LensFlare>();
             int signal = 0;
             int light = 0;
@@ -159,7 +170,11 @@ public class CarDashboard : MonoBehaviour
     {
         if (this.gameObject.tag == "speedometerDash")
         {
-            StartCoroutine(espSignal());
+            if (espBlink != null)
+            {
+                StopCoroutine(espBlink);
+            }
+            espBlink = StartCoroutine(espSignal());
             isEspOnSignal = false;
         }
 
@@ -205,7 +220,7 @@ public class CarDashboard : MonoBehaviour
         yield return new WaitForSeconds(.5f);
         if (isEspOnSignal == false)
         {
-            StartCoroutine(espSignal());
+            espBlink = StartCoroutine(espSignal());
         }
     }
 
@@ -267,10 +282,14 @@ public class CarDashboard : MonoBehaviour
             }
             else
             {
-                // Clearing the flag and then setting it again leaves the new coroutine running.
-                // Any earlier loop stops only if it sees the flag false at its next check.
+                // An earlier loop still waiting for its next check is stopped, so only the new
+                // coroutine blinks.
                 isSignalOn = false;
-                StartCoroutine(hazzardSignalLogic(switchSignal));
+                if (signalBlink != null)
+                {
+                    StopCoroutine(signalBlink);
+                }
+                signalBlink = StartCoroutine(hazzardSignalLogic(switchSignal));
                 isSignalOn = true;
                 signalState = switchSignal;
             }
@@ -322,7 +341,7 @@ public class CarDashboard : MonoBehaviour
         if (isSignalOn)
         {
 
-            StartCoroutine(hazzardSignalLogic(signals));
+            signalBlink = StartCoroutine(hazzardSignalLogic(signals));
 
         }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 /// This holds one car's prefab, garage sprite and unlock flag. ChangeCarControlScreen builds these
 /// with new, indexed by car order.
 /// </summary>
-public class CarModel : MonoBehaviour {
+public class CarModel {
 
     private bool unlocked;
     GameObject car;

@@ -18,6 +18,9 @@ public class Fuel : MonoBehaviour {
 	void Update () {
 
 		getDataFromLocalPlayer ();
+		if (controlCenter == null) {
+			return;
+		}
 		//cardata updates
 		img.transform.rotation = Quaternion.Euler (new Vector3 (0, 0, -car.getFuel()));
 	}
@@ -31,6 +34,9 @@ public class Fuel : MonoBehaviour {
 		{
 
 			controlCenter = GameObject.FindGameObjectWithTag ("controlcenter").GetComponent<FindLocalCar>().localPlayer;
+			if (controlCenter == null) {
+				return;
+			}
 			car = controlCenter.GetComponent<FuelSystem>();
 		}
 	}

@@ -23,6 +23,9 @@ public class FuelStatus : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		getDataFromLocalPlayer ();
+		if (controlCenter == null) {
+			return;
+		}
 
 		lightFuelMesaure ();
 		checkEmergency ();
@@ -92,6 +95,9 @@ public class FuelStatus : MonoBehaviour {
 		if (controlCenter == null)
 		{
 			controlCenter = GameObject.FindGameObjectWithTag("controlcenter").GetComponent<FindLocalCar>().localPlayer;
+			if (controlCenter == null) {
+				return;
+			}
 			cardata = controlCenter.GetComponent<FuelSystem>();
 			fuelOk = GameObject.FindGameObjectWithTag("fuelstatus").GetComponent<Image>();
 			emergencyFuel = GameObject.FindGameObjectWithTag("fuelrecovery").GetComponent<FuelRecovery>();

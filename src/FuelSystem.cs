@@ -141,13 +141,13 @@ public class FuelSystem : MonoBehaviour {
     {
         if (focus)
         {
-            userdata.setFuel(fuel);
+            userdata.setFuel(onlineData.fuel);
         }
     }
 
     void OnApplicationQuit()
     {
-        userdata.setFuel(fuel);
+        userdata.setFuel(onlineData.fuel);
     }
 
 

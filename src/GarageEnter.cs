@@ -33,6 +33,10 @@ public class GarageEnter : MonoBehaviour {
             parentName = col.transform.parent.gameObject.name;
             IsInGarage = true;
         }
+        else if (col.gameObject.tag == "garage")
+        {
+            IsInGarage = false;
+        }
 
     }
     /// <summary>

@@ -75,15 +75,15 @@ public class InputCar : MonoBehaviour {
     }
 
     /// <summary>
-    /// Gas is moved back toward zero by the same step each frame and rounded once it lands within
-    /// 0.05, so it stops at 0 instead of oscillating.
+    /// Gas is moved back toward zero by the same step each frame, stopping at zero rather than
+    /// passing it, and rounded once it lands within 0.05, so it stops at 0 instead of oscillating.
     /// </summary>
     public void neutralGas() {
         if (gas > 0.05){
-            gas = gas - Time.deltaTime - speed;
+            gas = Mathf.Max(gas - Time.deltaTime - speed, 0f);
         }
         else if (gas >= -1 && gas < 0){
-            gas = gas + Time.deltaTime + speed;
+            gas = Mathf.Min(gas + Time.deltaTime + speed, 0f);
         }
         else if (gas <= 0.05){
             gas = Mathf.Round(gas);
@@ -121,10 +121,10 @@ public class InputCar : MonoBehaviour {
     }
     public void neutralSteer() {
         if (steer > 0.05){
-            steer = steer - Time.fixedDeltaTime - speed;
+            steer = Mathf.Max(steer - Time.fixedDeltaTime - speed, 0f);
         }
         else if (steer >= -1 && steer < -0.01f){
-            steer = steer + Time.fixedDeltaTime + speed;
+            steer = Mathf.Min(steer + Time.fixedDeltaTime + speed, 0f);
         }
         else if (steer <= 0.05){
             // Settles steer at a small negative value, which keeps it below the -0.01 threshold

@@ -132,6 +132,8 @@ namespace UnityEngine
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
+        public static float Max(float a, float b) { return a > b ? a : b; }
+        public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Clamp01(float t) { return t < 0 ? 0 : t > 1 ? 1 : t; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float LerpAngle(float a, float b, float t)

@@ -235,6 +235,12 @@ namespace UnityEngine
             return c;
         }
 
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+            routines.Remove(routine);
+        }
+
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             timers.Add(new Timer { method = methodName, next = Time.now + time, rate = repeatRate });

@@ -51,6 +51,18 @@ public class DrivingTests
     }
 
     [Fact]
+    public void ReleasedGasAndSteeringSettleAndTheRearWheelsStopDriving()
+    {
+        var s = GameTests.SinglePlayer().Run("tap EngineStartStop turnOnOffCar", "wait 2", "tap Gas gasOn", "wait 2", "tap Right turnRightOn", "wait 1",
+            "tap Right turnRightOff", "tap Gas gasOff", "wait 1");
+        Car car = s.OnMyCar<Car>();
+        Assert.Equal(0f, car.input.gas);
+        Assert.Equal(-0.001f, car.input.steer);
+        Assert.Equal(0f, car.wheels[2].motorTorque);
+        Assert.Equal(0f, car.wheels[3].motorTorque);
+    }
+
+    [Fact]
     public void TheTopSpeedHolds()
     {
         var s = Bugatti().Run("key E down", "key UpArrow down", "wait 40");

@@ -62,6 +62,13 @@ public class FuelGarageTests
     }
 
     [Fact]
+    public void QuittingBesideAnotherPlayersCarSavesTheOwnCarsFuel()
+    {
+        var s = MultiplayerTests.Joined().Run("@1 tap EngineStartStop turnOnOffCar", "wait 20", "quit");
+        Assert.InRange((float)s.Saved("fuel"), 183.9f, 184.1f);
+    }
+
+    [Fact]
     public void TheGarageSwapsTheCarAtThatGarage()
     {
         var s = GameTests.SinglePlayer().Run("enter garage3Door", "wait 0.1");

@@ -5,7 +5,7 @@ using Xunit;
 public class MultiplayerTests
 {
     /// <summary>Ann hosts an online game and Bob (phone 2), then Cid (phone 3) if there is one, join it.</summary>
-    static Session Joined(int devices = 2)
+    internal static Session Joined(int devices = 2)
     {
         var s = LobbyTests.Hosting("onlineMultiplayer", devices);
         if (devices > 2) s.Run("@3 tap uisettings upSettingsButton", "@3 type inputfieldsettings Cid", "@3 tap oksettings upOkButton");
