@@ -119,11 +119,15 @@ public class CarCollidersCheck : MonoBehaviour
             dragrace = GameObject.FindGameObjectWithTag("dragrace").GetComponent<DragRaceManager>();
             crasheffect = GameObject.FindGameObjectWithTag("crasheffect").GetComponent<Image>();
             taxicenter = GameObject.FindGameObjectWithTag("taxicenter").GetComponent<TaxiManagement>();
-            // Taxi, banner and interstitial setup run once, when the local car is first found.
-            callTaxiCenter();
+            // Taxi, banner and interstitial setup run once, on the local car's own instance when it
+            // first finds the local car.
+            if (this.gameObject.GetComponent<PlayerInfoOnline>().netId == localCar.GetComponent<PlayerInfoOnline>().netId)
+            {
+                callTaxiCenter();
 
-            StartCoroutine(ads.processBannerAd());
-            ads.requestInterstitialAD(ads.interOrder);
+                StartCoroutine(ads.processBannerAd());
+                ads.requestInterstitialAD(ads.interOrder);
+            }
 
             for (int i = 0; i < 4; i++)
             {
@@ -261,7 +265,7 @@ public class CarCollidersCheck : MonoBehaviour
             }
         }
         //Race controller
-        if (other.tag == "checkpoint")
+        if (other.tag == "checkpoint" && this.gameObject.GetComponent<PlayerInfoOnline>().netId == localCar.GetComponent<PlayerInfoOnline>().netId)
         {
             // The first checkpoint touched picks the race and shows its start button. Once a race
             // is chosen, each checkpoint hit advances the order, but only while that race has
@@ -299,7 +303,7 @@ public class CarCollidersCheck : MonoBehaviour
             }
         }
 
-        if (other.tag == "passenger")
+        if (other.tag == "passenger" && this.gameObject.GetComponent<PlayerInfoOnline>().netId == localCar.GetComponent<PlayerInfoOnline>().netId)
         {
             // The flag blocks repeat pickups until the trip-end trigger clears it. Each response
             // is delayed by 2 seconds.
@@ -309,7 +313,7 @@ public class CarCollidersCheck : MonoBehaviour
                 onetimeTaxi = true;
             }
         }
-        else if (other.tag == "taxiendtrip" && onetimeTaxi == true)
+        else if (other.tag == "taxiendtrip" && onetimeTaxi == true && this.gameObject.GetComponent<PlayerInfoOnline>().netId == localCar.GetComponent<PlayerInfoOnline>().netId)
         {
             onetimeTaxi = false;
             StartCoroutine(taxiResponse(1, 2f));
@@ -335,9 +339,9 @@ public class CarCollidersCheck : MonoBehaviour
             }
         }
 
-        // Leaving a checkpoint before the race starts clears the selection and hides the start
-        // button.
-        if (col.tag == "checkpoint" && !races[currentRace].racestarted)
+        // The local car leaving a checkpoint before the race starts clears the selection and hides
+        // the start button.
+        if (col.tag == "checkpoint" && this.gameObject.GetComponent<PlayerInfoOnline>().netId == localCar.GetComponent<PlayerInfoOnline>().netId && !races[currentRace].racestarted)
         {
             raceFound = false;
             buttonrace.setButtonShow(raceFound);

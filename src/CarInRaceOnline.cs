@@ -70,7 +70,7 @@ public class CarInRaceOnline : MonoBehaviour {
 
             for (int i = 0; i < onlineRacesManagment.Length; i++)
             {
-                for (int j = 0; j < onlineRacesManagment[0].drivers.Length; j++)
+                for (int j = 0; j < onlineRacesManagment[i].drivers.Length; j++)
                 {
                     if(onlineRacesManagment[i].drivers[j] != null)
                     {
@@ -153,7 +153,7 @@ public class CarInRaceOnline : MonoBehaviour {
                         int id = 0;
                         while (id < playersOnscene.Length)
                         {
-                            if (playersOnscene[id].GetComponent<PlayerInfoOnline>().netId == raceInfo.player)
+                            if (playersOnscene[id] == localCar && playersOnscene[id].GetComponent<PlayerInfoOnline>().netId == raceInfo.player)
                             {
                                 onlineRacesManagment[i].checkpoints[0].SetActive(false);
                             }
@@ -324,6 +324,10 @@ public class CarInRaceOnline : MonoBehaviour {
         if (localCar == null)
         {
             localCar = GameObject.FindGameObjectWithTag("controlcenter").GetComponent<FindLocalCar>().localPlayer;
+            if (localCar == null)
+            {
+                return;
+            }
             network = GameObject.FindGameObjectWithTag("networkstation").GetComponent<MyNetworkManager>();
 
             NetworkServer.RegisterHandler(msgRegisterPlayer, OnServerGetData);

@@ -61,11 +61,14 @@ public class InfectedUI : MonoBehaviour
                     // would throw.
                     playersNameUI[j].enabled = true;
                     playersNameUI[j].text = listOfPlayers[i].transform.Find("CenterOffMass/CameraFollow/PlayerName/Name").GetComponent<TextMesh>().text;
-                    // Colour is only ever set to red here and never put back, so a slot keeps red
-                    // after reuse.
+                    // Red marks an infected player; a reused slot is put back to white.
                     if (listOfPlayers[i].GetComponent<InfectedPlayer>().getIsInfected())
                     {
                         playersNameUI[j].color = Color.red;
+                    }
+                    else
+                    {
+                        playersNameUI[j].color = Color.white;
                     }
                     j++;
                 }
@@ -103,6 +106,7 @@ public class InfectedUI : MonoBehaviour
     {
         GameObject[] carList = GameObject.FindGameObjectsWithTag("car");
         int position = 0;
+        playersWon = 0;
         for (int i = 0; i < carList.Length; i++)
         {
             // Winners are joined cars that are still not infected; winners holds five names, so a

@@ -32,6 +32,8 @@ public class OnlineRaceControl : MonoBehaviour
     //Time result driver finished
     public Text[] DriversNameResults = new Text[5];
     public Text[] Prices = new Text[5];
+    // the running time limit, so one finisher after another starts it once
+    private Coroutine raceTimeLimit;
 
     // Use this for initialization
     void Awake()
@@ -46,7 +48,7 @@ public class OnlineRaceControl : MonoBehaviour
         // Update runs the lookup every frame until a local player is found; timer, countDown and
         // localPlayer are null before that, so the timer check below depends on it succeeding.
         getLocalCar();
-        if (timer.enabled)
+        if (timer.enabled && this.gameObject.name == localPlayer.GetComponent<CarInRaceOnline>().raceName)
         {
             startTimeCounter();
             // Only hides the display; the race end itself is sent from timeLeftBeforeRaceEnds
@@ -243,13 +245,16 @@ public class OnlineRaceControl : MonoBehaviour
                 endedrace = true;
             }
             // While others still race, the local player who has not finished starts the time limit
-            // after the first finisher.
+            // once, after the first finisher.
             if (this.gameObject.name == localPlayer.GetComponent<CarInRaceOnline>().raceName &&
                 localPlayer.GetComponent<CarInRaceOnline>().isInRace
                 && !localPlayer.GetComponent<CarInRaceOnline>().isRaceFinished
                 && !endedrace)
             {
-                StartCoroutine(timeLeftBeforeRaceEnds());
+                if (raceTimeLimit == null)
+                {
+                    raceTimeLimit = StartCoroutine(timeLeftBeforeRaceEnds());
+                }
             }
         }
     }
@@ -285,6 +290,11 @@ public class OnlineRaceControl : MonoBehaviour
     public void resetRace()
     {
         deletePlayersFromRace();
+        if (raceTimeLimit != null)
+        {
+            StopCoroutine(raceTimeLimit);
+            raceTimeLimit = null;
+        }
         checkpointOrder = 0;
         // Restores the 60 second display value for the next race.
         timeLeftForTheRace = 60.0f;

@@ -94,7 +94,7 @@ public class PlayerInfoOnline : NetworkBehaviour {
     }
 
     public void DisconnectPlayer() {
-        if (Network.isServer) {
+        if (NetworkServer.active) {
             network.StopHost();
             Debug.Log("Server Stopped");
         }

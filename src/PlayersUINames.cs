@@ -8,7 +8,7 @@ public class PlayersUInames : MonoBehaviour {
 
     private Camera mycamera;
     /// <summary>
-    /// Four slots, so more than four other cars would overflow in checkPlayersInGame.
+    /// Four slots; checkPlayersInGame fills them with the first four other cars.
     /// </summary>
     public GameObject[] otherPlayers = new GameObject[4];
     public TextMesh[] playersName = new TextMesh[4];
@@ -128,7 +128,7 @@ public class PlayersUInames : MonoBehaviour {
         {
             // Other cars are packed into the lowest slots in the order FindGameObjectsWithTag
             // returns them.
-            if (cars[i].GetComponent<PlayerInfoOnline>().netId != localPlayer.GetComponent<PlayerInfoOnline>().netId)
+            if (cars[i].GetComponent<PlayerInfoOnline>().netId != localPlayer.GetComponent<PlayerInfoOnline>().netId && j < otherPlayers.Length)
             {
                 otherPlayers[j] = cars[i];
                 playersName[j].text = otherPlayers[j].transform.Find("CenterOffMass/CameraFollow/PlayerName/Name").GetComponent<TextMesh>().text;

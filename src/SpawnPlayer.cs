@@ -8,7 +8,7 @@ public class SpawnPlayer : NetworkBehaviour {
     private NetworkManager network;
 
     void Start () {
-        network = GetComponent<NetworkManager>();
+        network = GameObject.FindGameObjectWithTag("networkstation").GetComponent<NetworkManager>();
     }
 
     public override void OnStartLocalPlayer() {

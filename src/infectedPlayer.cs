@@ -44,6 +44,7 @@ public class InfectedPlayer : NetworkBehaviour {
 
 		if(timeLeft == 0 || timeLeft < 0){
 			CmdRefresh();
+			isStarted = false;
 		}
 	}
 
@@ -109,6 +110,7 @@ public class InfectedPlayer : NetworkBehaviour {
 		localCar.GetComponent<InfectedPlayer>().isInfected = false;
 		localCar.GetComponent<InfectedPlayer>().isInGame = false;
 		localCar.GetComponent<InfectedPlayer>().isHost = false;
+		localCar.GetComponent<InfectedPlayer>().timeLeft = 300;
 		infectedUi.infectedEffect.enabled = false;
 		timeLeft = 300;
 	}

@@ -237,14 +237,10 @@ namespace UnityEngine.Networking
         }
     }
 
-    public static class Network
-    {
-        public static bool isServer { get { return Device.Current.net.serverActive; } }
-    }
-
     public static class NetworkServer
     {
         static NetState S { get { return Device.Current.net; } }
+        public static bool active { get { return S.serverActive; } }
 
         public static void Reset()
         {

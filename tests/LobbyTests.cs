@@ -95,10 +95,10 @@ public class LobbyTests
     {
         var s = JoinedLocal();
         Device.Current = s.Game.Phone(2);
-        Assert.False(Network.isServer);
+        Assert.False(NetworkServer.active);
         s.Run("@2 key M down", "wait 0.1");
         Device.Current = s.Game.Phone(2);
-        Assert.True(Network.isServer);
+        Assert.True(NetworkServer.active);
         s.Run("@1 tap Horn carHorn", "wait 0.1");
         Assert.Contains("sound horn", s.Screen(2));
 
@@ -108,7 +108,7 @@ public class LobbyTests
         Assert.Equal("scene Game", screen[0]);
         Assert.Contains("(mine)", Assert.Single(screen, l => l.StartsWith("car ")));
         Device.Current = left.Game.Phone(2);
-        Assert.True(Network.isServer);
+        Assert.True(NetworkServer.active);
         left.Run("@2 tap Horn carHorn", "wait 0.1");
         Assert.Contains("sound horn", left.Screen(2));
         Assert.Empty(left.Exceptions());

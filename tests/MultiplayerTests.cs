@@ -110,6 +110,10 @@ public class MultiplayerTests
         Assert.Equal(2500, s.Saved("moneyData", 1));
         Assert.Equal(4000, s.Saved("moneyData", 2));
         Assert.DoesNotContain(s.Screen(1), l => l.StartsWith("text ResultName"));
+
+        s.Run("@1 leave OnlineRace0-Start", "@2 leave OnlineRace0-Start", "@1 enter OnlineRace0-Start", "@2 enter OnlineRace0-Start", "wait 0.1",
+            "@1 tap EnterOnlineRace upEnterRace", "wait 0.2", "@2 tap EnterOnlineRace upEnterRace", "wait 0.2", "@1 tap StartOnlineRace upStartRace", "wait 60");
+        Assert.True(s.OnMyCar<CarInRaceOnline>(1).isInRace);
     }
 
     [Fact]
