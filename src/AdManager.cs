@@ -107,23 +107,26 @@ public class AdManager : MonoBehaviour {
 
     }
     /// <summary>
-    /// This loads slot order anew. adnum flips from 0 to 1 on the first request for that index, so
-    /// the closed handler is added only on that first request.
+    /// This loads slot order anew, destroying the ad it replaces. adnum flips from 0 to 1 on the
+    /// first request for that index; every new ad gets the closed handler.
     /// </summary>
     public void requestInterstitialAD(byte order)
     {
 
         String unitId = "unused";
         unitId = interIdAndroid[order];
+        if (interads[order] != null) {
+           interads[order].Destroy();
+        }
         interads[order] = new InterstitialAd(unitId);
         AdRequest request = new AdRequest.Builder().Build();
         interads[order].LoadAd(request);
 
         if (adnum[order] == (byte)0) {
            adnum[order]=(byte)1;
-           interads[order].OnAdClosed += HandleInterstitialClosed;
 
         }
+        interads[order].OnAdClosed += HandleInterstitialClosed;
     }
 
     public void HandleInterstitialClosed(object sender, EventArgs args)

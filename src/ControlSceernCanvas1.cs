@@ -65,6 +65,7 @@ public class ControlSceernCanvas1 : MonoBehaviour
     Text volumetext;
     Text message;
     Text loading;
+    Coroutine loadingDots;
     //inputfield
     InputField nameOfUserFirstTime;
     InputField inputfieldsettings;
@@ -527,6 +528,9 @@ public class ControlSceernCanvas1 : MonoBehaviour
         moneyCost.enabled = false;
         onlinebutton.color = Color.grey;
         localbutton.color = Color.white;
+        // The online list comes on screen below, so a join takes the online path again.
+        num.joiningLocal = false;
+        num.joiningOnline = true;
 
         // Clears any local address picked earlier so a join cannot reuse a stale selection.
         localserversList.resetAddress();
@@ -639,6 +643,8 @@ public class ControlSceernCanvas1 : MonoBehaviour
         userdata.setName(nameOfUserFirstTime.text);
         getDataFromDataBaseOnStart();
 
+        userdata.gameStarted = true;
+        startGameCanvas.enabled = false;
         firstTimeData.enabled = false;
         chooseMenuCanvas.enabled = true;
     }
@@ -816,7 +822,7 @@ public class ControlSceernCanvas1 : MonoBehaviour
         startGameCanvas.enabled = false;
         chooseMenuCanvas.enabled = false;
         loadingScreen.enabled = true;
-        StartCoroutine(loadingAnimation());
+        loadingDots = StartCoroutine(loadingAnimation());
         startgamebutton.color = Color.white;
 
         // After 15 seconds the menu returns whatever the outcome. A client that reaches the game
@@ -869,11 +875,12 @@ public class ControlSceernCanvas1 : MonoBehaviour
         yield return new WaitForSeconds(15f);
         chooseMenuCanvas.enabled = true;
         loadingScreen.enabled = false;
+        StopCoroutine(loadingDots);
     }
 
     /// <summary>
     /// Cycles the dots every 0.1 seconds. Each run starts the next one, so it keeps going until the
-    /// object is disabled or destroyed.
+    /// menu returns after a join attempt, or the object is disabled or destroyed.
     /// </summary>
     IEnumerator loadingAnimation()
     {
@@ -884,7 +891,7 @@ public class ControlSceernCanvas1 : MonoBehaviour
         loading.text = "loading...";
         yield return new WaitForSeconds(.1f);
 
-        StartCoroutine(loadingAnimation());
+        loadingDots = StartCoroutine(loadingAnimation());
     }
 
     

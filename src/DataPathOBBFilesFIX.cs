@@ -17,6 +17,8 @@ public class DataPathOBBFilesFIX : MonoBehaviour
             AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaClass jd = new AndroidJavaClass("com.pelbedor.DummyActivity");
             jd.CallStatic("Launch", jo);
+            jo.Dispose();
+            jd.Dispose();
         }
     }
 }

@@ -21,8 +21,8 @@ public class LocalServers : NetworkDiscovery
     {
         // Stopping first lets this run again on each scene change without broadcasting twice.
         StopBroadcast();
-        Initialize();
         broadcastData = sendName;
+        Initialize();
         StartAsServer();
     }
 }

@@ -70,6 +70,11 @@ public class MyMatchMaker : MonoBehaviour
                 message.text = string.Empty;
                 // match changes only on a non-empty result; otherwise it keeps the previous list.
                 match = matches;
+                // After the last page, the next refresh starts again at the first.
+                if (refreshCount >= match.Count)
+                {
+                    refreshCount = 0;
+                }
                 // Pages through long lists 14 rows at a time. Example: with 20 matches, the first
                 // call shows 0 to 13; the next shows 14 to 19, reaches the end and resets
                 // refreshCount to 0.

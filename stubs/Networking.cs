@@ -554,12 +554,14 @@ namespace UnityEngine.Networking
         static readonly List<NetworkDiscovery> all = new List<NetworkDiscovery>();
         [NonSerialized] bool broadcasting, listening;
         [NonSerialized] double nextHeard;
+        [NonSerialized] string sent;
         public string broadcastData { get; set; } = "HELLO";
 
         public NetworkDiscovery() { all.Add(this); }
         internal static void Reset() { all.Clear(); }
 
-        public bool Initialize() { return true; }
+        /// <summary>Takes the data to send from broadcastData as it is now.</summary>
+        public bool Initialize() { sent = broadcastData; return true; }
         public bool StartAsServer() { broadcasting = true; return true; }
         public bool StartAsClient() { listening = true; return true; }
         public void StopBroadcast() { broadcasting = listening = false; }
@@ -573,7 +575,7 @@ namespace UnityEngine.Networking
             all.RemoveAll(d => d.destroyed);
             foreach (NetworkDiscovery d in all.ToList())
                 if (d.broadcasting && d.gameObject.device != gameObject.device && !d.gameObject.device.stopped)
-                    OnReceivedBroadcast(d.gameObject.device.address, d.broadcastData);
+                    OnReceivedBroadcast(d.gameObject.device.address, d.sent);
         }
     }
 }

@@ -64,5 +64,14 @@ public class GameTests
         s.Run("wait 0.1");
         Assert.DoesNotContain("ad interstitial", s.Screen());
         Assert.DoesNotContain("ad banner", s.Screen());
+
+        for (int shown = 2; shown <= 7; shown++)
+        {
+            s.Run("tap uiExitChangeCar exitChangeCarMenu");
+            for (int i = 0; i < 2; i++) s.Run("tap Garage enterGarage", "tap uiExitChangeCar exitChangeCarMenu", "wait 0.1");
+            s.Run("tap Garage enterGarage", "wait 0.03");
+            Assert.Contains("ad interstitial", s.Screen());
+            s.Run("wait 0.1");
+        }
     }
 }

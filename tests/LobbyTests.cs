@@ -49,7 +49,8 @@ public class LobbyTests
     [Fact]
     public void AnotherPhoneFindsAndJoinsTheOnlineGame()
     {
-        var s = Hosting("onlineMultiplayer").Run("@2 tap uimultiplayer upMultiplayer", "@2 tap uijoingame joinGameUp");
+        var s = Hosting("onlineMultiplayer").Run("@2 tap uimultiplayer upMultiplayer", "@2 tap localbtn clickLocalServers", "@2 tap uisingleplayer upSinglePlayer",
+            "@2 tap uimultiplayer upMultiplayer", "@2 tap uijoingame joinGameUp");
         Assert.Contains("text logmessage: Log: Please Select a game to join!", s.Screen(2));
         s.Run("@2 type textlist zzz", "@2 tap searchlist searchUp", "wait 0.1");
         Assert.Contains("text NameofServer: No Game Online", s.Screen(2));
