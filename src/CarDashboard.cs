@@ -49,19 +49,19 @@ public class CarDashboard : MonoBehaviour
             {
                 return;
             }
-            LensFlare[] playersGameObject = localPlayer.GetComponentsInChildren<LensFlare>();
+            LensFlare[] flares = localPlayer.GetComponentsInChildren<LensFlare>();
             int signal = 0;
             int light = 0;
-            for (int i = 0; i < playersGameObject.Length; i++)
+            for (int i = 0; i < flares.Length; i++)
             {
-                if (playersGameObject[i].tag == "hazzardcar")
+                if (flares[i].tag == "hazzardcar")
                 {
-                    carSignals[signal] = playersGameObject[i];
+                    carSignals[signal] = flares[i];
                     signal = signal + 1;
                 }
                 else
                 {
-                    carLights[light] = playersGameObject[i];
+                    carLights[light] = flares[i];
                     light = light + 1;
                 }
             }
@@ -80,19 +80,19 @@ public class CarDashboard : MonoBehaviour
             {
                 return;
             }
-            LensFlare[] playersGameObject = localPlayer.GetComponentsInChildren<LensFlare>();
+            LensFlare[] flares = localPlayer.GetComponentsInChildren<LensFlare>();
             int signal = 0;
             int light = 0;
-            for (int i = 0; i < playersGameObject.Length; i++)
+            for (int i = 0; i < flares.Length; i++)
             {
-                if (playersGameObject[i].tag == "hazzardcar")
+                if (flares[i].tag == "hazzardcar")
                 {
-                    carSignals[signal] = playersGameObject[i];
+                    carSignals[signal] = flares[i];
                     signal = signal + 1;
                 }
                 else
                 {
-                    carLights[light] = playersGameObject[i];
+                    carLights[light] = flares[i];
                     light = light + 1;
                 }
             }

@@ -206,17 +206,17 @@ public class ChangeCarControlScreen : MonoBehaviour
         checkGarageLocation();
     }
 
-    public void checkOnlineCar(ModelCar[] numb)
+    public void checkOnlineCar(ModelCar[] carStates)
     {
 
         // There are two passes. The first counts so that onlineCars is sized exactly, and the
         // second copies. Only getUnlocked() == 1 counts, and if none are unlocked the array is
         // empty.
         int ctr = 0;
-        for (int i = 0; i < numb.Length; i++)
+        for (int i = 0; i < carStates.Length; i++)
         {
 
-            if (numb[i].getUnlocked() == 1) { ctr++; }
+            if (carStates[i].getUnlocked() == 1) { ctr++; }
            
 
 
@@ -226,14 +226,14 @@ public class ChangeCarControlScreen : MonoBehaviour
         onlineCars = new ModelCar[ctr];
 
         int ctr2 = 0;
-        for (int i = 0; i < numb.Length; i++)
+        for (int i = 0; i < carStates.Length; i++)
         {
 
-            if (numb[i].getUnlocked() == 1)
+            if (carStates[i].getUnlocked() == 1)
             {
 
 
-                onlineCars[ctr2] = new ModelCar(numb[i].getOrder(), numb[i].getUnlocked());
+                onlineCars[ctr2] = new ModelCar(carStates[i].getOrder(), carStates[i].getUnlocked());
 
                 ctr2++;
             }

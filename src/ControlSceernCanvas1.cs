@@ -7,7 +7,7 @@ using UnityEngine.Networking.Match;
 /// <summary>
 /// Drives the main menu: car shop, settings, single-player start, and hosting or joining a game.
 /// Several copies of this script can sit on different buttons; shared selection state is kept on
-/// the copy found through the "uichooseleft" object, reached as num.
+/// the copy found through the "uichooseleft" object, held in the field shared.
 /// </summary>
 public class ControlSceernCanvas1 : MonoBehaviour
 {
@@ -93,7 +93,7 @@ public class ControlSceernCanvas1 : MonoBehaviour
     /// The instance on the "uichooseleft" object. Car index, online car list and join mode are read
     /// and written through it so every button copy sees the same values.
     /// </summary>
-    ControlSceernCanvas1 num;
+    ControlSceernCanvas1 shared;
     LocalGameList localserversList;
 
     /// <summary>
@@ -153,7 +153,7 @@ public class ControlSceernCanvas1 : MonoBehaviour
         carname = GameObject.FindGameObjectWithTag("uicarname").GetComponent<Text>();
         // Every copy of the script resolves the same shared instance here, so the state written
         // below lands on that one object.
-        num = GameObject.FindGameObjectWithTag("uichooseleft").GetComponent<ControlSceernCanvas1>();
+        shared = GameObject.FindGameObjectWithTag("uichooseleft").GetComponent<ControlSceernCanvas1>();
         thiscar = GameObject.FindGameObjectWithTag("selectcar").GetComponent<ChangeCarMainMenu>();
         thiscarImage = GameObject.FindGameObjectWithTag("selectcar").GetComponent<Image>();
         netcar = GameObject.FindGameObjectWithTag("networkstation").GetComponent<MyNetworkManager>();
@@ -224,8 +224,8 @@ public class ControlSceernCanvas1 : MonoBehaviour
 
 
         // Online is the default join mode until local servers are picked.
-        num.joiningLocal = false;
-        num.joiningOnline = true;
+        shared.joiningLocal = false;
+        shared.joiningOnline = true;
 
         // Only the start button's copy plays the intro, and only before the game has been entered
         // once, so the sound is not stacked by every copy.
@@ -386,13 +386,13 @@ public class ControlSceernCanvas1 : MonoBehaviour
     /// </summary>
     public void buyCar(int moneyH)
     {
-        if (moneyH >= carPrices[num.maintainorder])
+        if (moneyH >= carPrices[shared.maintainorder])
         {
 
             // The new balance is stored before the car is marked as bought.
-            money = moneyH - carPrices[num.maintainorder];
+            money = moneyH - carPrices[shared.maintainorder];
             userdata.setMoney(money);
-            userdata.buyCar(num.maintainorder);
+            userdata.buyCar(shared.maintainorder);
             moneyText.text = "$ " + money;
 
             moneyCost.enabled = false;
@@ -401,8 +401,8 @@ public class ControlSceernCanvas1 : MonoBehaviour
 
             // The bought car becomes the player prefab right away, so starting a game uses it
             // without browsing again.
-            netcar.playerPrefab = thiscar.cars[num.maintainorder].getCar();
-            netcar.car = (byte)num.maintainorder;
+            netcar.playerPrefab = thiscar.cars[shared.maintainorder].getCar();
+            netcar.car = (byte)shared.maintainorder;
         }
         else
         {
@@ -438,28 +438,28 @@ public class ControlSceernCanvas1 : MonoBehaviour
         leftchange.color = Color.white;
 
         // Stops at index 0. Pre-decrement moves the shared index before it is used.
-        if (num.maintainorder > 0) {
-            car = thiscar.cars[--num.maintainorder].getCar();
-            thiscarImage.sprite = thiscar.cars[num.maintainorder].getSpriteCar();
-            carname.text = namesofcars[num.maintainorder].ToUpper();
+        if (shared.maintainorder > 0) {
+            car = thiscar.cars[--shared.maintainorder].getCar();
+            thiscarImage.sprite = thiscar.cars[shared.maintainorder].getSpriteCar();
+            carname.text = namesofcars[shared.maintainorder].ToUpper();
             
             // A non-zero getCar means owned. Only an owned car becomes the spawn prefab. A locked
             // car is shown with its price but does not replace the last owned prefab.
-            if (userdata.getCar(num.maintainorder) != 0)
+            if (userdata.getCar(shared.maintainorder) != 0)
             {
                 moneyCost.enabled = false;
                 locked.enabled = false;
                 buy.enabled = false;
 
                 netcar.playerPrefab = car;
-                netcar.car = (byte)num.maintainorder;
+                netcar.car = (byte)shared.maintainorder;
             }
             else
             {
                 moneyCost.enabled = true;
                 locked.enabled = true;
                 buy.enabled = true;
-                moneyCost.text = "$ " + carPrices[num.maintainorder];
+                moneyCost.text = "$ " + carPrices[shared.maintainorder];
 
             }
         }
@@ -475,25 +475,25 @@ public class ControlSceernCanvas1 : MonoBehaviour
         message.text = string.Empty;
         rightchange.color = Color.white;
         // Stops at the last car slot. Pre-increment moves the shared index before it is used.
-        if (num.maintainorder < thiscar.cars.Length - 1) {
-            car = thiscar.cars[++num.maintainorder].getCar();
-            thiscarImage.sprite = thiscar.cars[num.maintainorder].getSpriteCar();
-            carname.text = namesofcars[num.maintainorder].ToUpper();
-            if (userdata.getCar(num.maintainorder) != 0)
+        if (shared.maintainorder < thiscar.cars.Length - 1) {
+            car = thiscar.cars[++shared.maintainorder].getCar();
+            thiscarImage.sprite = thiscar.cars[shared.maintainorder].getSpriteCar();
+            carname.text = namesofcars[shared.maintainorder].ToUpper();
+            if (userdata.getCar(shared.maintainorder) != 0)
             {
                 moneyCost.enabled = false;
                 locked.enabled = false;
                 buy.enabled = false;
 
                 netcar.playerPrefab = car;
-                netcar.car = (byte)num.maintainorder;
+                netcar.car = (byte)shared.maintainorder;
             }
             else
             {
                 moneyCost.enabled = true;
                 locked.enabled = true;
                 buy.enabled = true;
-                moneyCost.text = "$ " + carPrices[num.maintainorder];
+                moneyCost.text = "$ " + carPrices[shared.maintainorder];
 
             }
         }
@@ -529,8 +529,8 @@ public class ControlSceernCanvas1 : MonoBehaviour
         onlinebutton.color = Color.grey;
         localbutton.color = Color.white;
         // The online list comes on screen below, so a join takes the online path again.
-        num.joiningLocal = false;
-        num.joiningOnline = true;
+        shared.joiningLocal = false;
+        shared.joiningOnline = true;
 
         // Clears any local address picked earlier so a join cannot reuse a stale selection.
         localserversList.resetAddress();
@@ -591,7 +591,7 @@ public class ControlSceernCanvas1 : MonoBehaviour
         carname.enabled = true;
         thiscarImage.enabled = true;
         // Shows the buy controls again for the car still selected in single player.
-        if (userdata.getCar(num.maintainorder) != 0)
+        if (userdata.getCar(shared.maintainorder) != 0)
         {
             moneyCost.enabled = false;
             locked.enabled = false;
@@ -688,25 +688,25 @@ public class ControlSceernCanvas1 : MonoBehaviour
     /// Two passes: the first counts unlocked cars to size the array, the second copies them. With
     /// no unlocked cars the array is empty.
     /// </summary>
-    public void checkOnlineCar(ModelCar[] numb) {
+    public void checkOnlineCar(ModelCar[] carStates) {
 
         int maxim = 0;
 
-        for (int i = 0; i < numb.Length; i++)
+        for (int i = 0; i < carStates.Length; i++)
             {
-                if (numb[i].getUnlocked() == 1)
+                if (carStates[i].getUnlocked() == 1)
                 {
                     maxim++;
                 }
             }
 
-        num.onlineCars = new ModelCar[maxim];
+        shared.onlineCars = new ModelCar[maxim];
         int nr = 0;
-        for (int i = 0; i < numb.Length; i++)
+        for (int i = 0; i < carStates.Length; i++)
         {
-            if (numb[i].getUnlocked() == 1)
+            if (carStates[i].getUnlocked() == 1)
             {
-                num.onlineCars[nr] = new ModelCar(numb[i].getOrder(),numb[i].getUnlocked());
+                shared.onlineCars[nr] = new ModelCar(carStates[i].getOrder(),carStates[i].getUnlocked());
                 nr++;
             }
         }
@@ -728,16 +728,16 @@ public class ControlSceernCanvas1 : MonoBehaviour
 
         // Moves within unlocked cars only. The stored order maps back to the full car list for the
         // sprite, prefab, name and car id.
-        if (num.maintainOrderOnline > 0)
+        if (shared.maintainOrderOnline > 0)
         {
-            num.maintainOrderOnline--;
-            multiplayercar.sprite = thiscar.cars[num.onlineCars[num.maintainOrderOnline].getOrder()].getSpriteCar();
+            shared.maintainOrderOnline--;
+            multiplayercar.sprite = thiscar.cars[shared.onlineCars[shared.maintainOrderOnline].getOrder()].getSpriteCar();
 
-            netcar.playerPrefab = thiscar.cars[num.onlineCars[num.maintainOrderOnline].getOrder()].getCar();
+            netcar.playerPrefab = thiscar.cars[shared.onlineCars[shared.maintainOrderOnline].getOrder()].getCar();
 
-            carnamemulti.text = namesofcars[num.onlineCars[num.maintainOrderOnline].getOrder()];
+            carnamemulti.text = namesofcars[shared.onlineCars[shared.maintainOrderOnline].getOrder()];
 
-            netcar.car = (byte)(num.onlineCars[num.maintainOrderOnline].getOrder());
+            netcar.car = (byte)(shared.onlineCars[shared.maintainOrderOnline].getOrder());
         }
 
 
@@ -755,15 +755,15 @@ public class ControlSceernCanvas1 : MonoBehaviour
         chooserightmulti.color = Color.white;
 
         // Bound comes from onlineCars, so only unlocked cars can be picked.
-        if (num.maintainOrderOnline < num.onlineCars.Length - 1)
+        if (shared.maintainOrderOnline < shared.onlineCars.Length - 1)
         {
-            num.maintainOrderOnline++;
-            multiplayercar.sprite = thiscar.cars[num.onlineCars[num.maintainOrderOnline].getOrder()].getSpriteCar();
+            shared.maintainOrderOnline++;
+            multiplayercar.sprite = thiscar.cars[shared.onlineCars[shared.maintainOrderOnline].getOrder()].getSpriteCar();
 
-            netcar.playerPrefab = thiscar.cars[num.onlineCars[num.maintainOrderOnline].getOrder()].getCar();
-            carnamemulti.text = namesofcars[num.onlineCars[num.maintainOrderOnline].getOrder()];
+            netcar.playerPrefab = thiscar.cars[shared.onlineCars[shared.maintainOrderOnline].getOrder()].getCar();
+            carnamemulti.text = namesofcars[shared.onlineCars[shared.maintainOrderOnline].getOrder()];
 
-            netcar.car = (byte)(num.onlineCars[num.maintainOrderOnline].getOrder());
+            netcar.car = (byte)(shared.onlineCars[shared.maintainOrderOnline].getOrder());
 
         }
 
@@ -791,7 +791,7 @@ public class ControlSceernCanvas1 : MonoBehaviour
         joingame.color = Color.white;
         // Online join needs a match chosen in the list. Without one it returns before any screen
         // changes.
-        if (num.joiningOnline == true) {
+        if (shared.joiningOnline == true) {
 
             if (network.somethingClicked == false) {
                 message.text = "Log: Please Select a game to join!";
@@ -802,7 +802,7 @@ public class ControlSceernCanvas1 : MonoBehaviour
             network.joinGame(network.gameTojoin);
 
         }
-        if (num.joiningLocal == true) {
+        if (shared.joiningLocal == true) {
 
             // An empty address means no local game was chosen. It returns before any screen
             // changes.
@@ -848,8 +848,8 @@ public class ControlSceernCanvas1 : MonoBehaviour
         localservers.transform.localPosition = new Vector3(-221.1f, .8f, 0);
         localserversList.setServerList();
         // The two join flags always hold opposite values, so joinGameUp runs only one path.
-        num.joiningLocal = true;
-        num.joiningOnline = false;
+        shared.joiningLocal = true;
+        shared.joiningOnline = false;
 
 
     }
@@ -863,8 +863,8 @@ public class ControlSceernCanvas1 : MonoBehaviour
 
         localservers.transform.localPosition = new Vector3(transform.position.x, 600, 0);
         multiplayerserversshow.transform.localPosition = new Vector3(-221.1f, .8f, 0);
-        num.joiningLocal = false;
-        num.joiningOnline = true;
+        shared.joiningLocal = false;
+        shared.joiningOnline = true;
 
     }
 

@@ -30,8 +30,8 @@ public class ControllTouchScreen : MonoBehaviour
     private int money;
     private MyCamera camera;
     private InputCar data;
-    private GearBox data1;
-    private GarageEnter data3;
+    private GearBox gearBox;
+    private GarageEnter garageEnter;
     private CarDashboard lights;
     private CarDashboard signals;
     private GameObject controlCenter;
@@ -59,11 +59,11 @@ public class ControllTouchScreen : MonoBehaviour
         // Called every frame, but it only searches when controlCenter is still null, so after the
         // first success it costs a null check.
         getDataFromLocalPlayer();
-        showHideGarageButton(data3.IsInGarage);
+        showHideGarageButton(garageEnter.IsInGarage);
         SoundMethodOrder();
         // Pitch follows speed inside the current gear, so it rises within a gear and drops back on
         // each shift.
-        SoundGas(engineData.speed, data1.gearMoment);
+        SoundGas(engineData.speed, gearBox.gearMoment);
     }
     public void upMenu()
     {
@@ -152,7 +152,7 @@ public class ControllTouchScreen : MonoBehaviour
     }
     public void fixCar()
     {
-        data1.fix = true;
+        gearBox.fix = true;
     }
     public void turnOnOffCar()
     {
@@ -286,8 +286,8 @@ public class ControllTouchScreen : MonoBehaviour
             controlCenter = GameObject.FindGameObjectWithTag("controlcenter").GetComponent<FindLocalCar>().localPlayer;
             checkCollider = controlCenter.GetComponent<ReFuel>();
             data = controlCenter.GetComponent<InputCar>();
-            data1 = controlCenter.GetComponent<GearBox>();
-            data3 = controlCenter.GetComponent<GarageEnter>();
+            gearBox = controlCenter.GetComponent<GearBox>();
+            garageEnter = controlCenter.GetComponent<GarageEnter>();
             fuel = controlCenter.GetComponent<FuelSystem>();
             soundOfCar = controlCenter.GetComponents<AudioSource>();
             engineData = controlCenter.GetComponent<Car>();
@@ -325,7 +325,7 @@ public class ControllTouchScreen : MonoBehaviour
 
         // Fuel is saved before the garage opens so the value survives a car change.
         userdata.setFuel(fuel.getFuel());
-        garageName = data3.parentName;
+        garageName = garageEnter.parentName;
         controlcanvas.enabled = false;
         garagecanvas.enabled = true;
         // Each garage entry counts toward the ad manager's interstitial counter.

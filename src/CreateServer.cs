@@ -19,7 +19,7 @@ public class CreateServer : MonoBehaviour
     /// The CreateServer on the sleft object; mode flags, car list and index are kept on it so every
     /// instance of this script shares one selection.
     /// </summary>
-    private CreateServer num;
+    private CreateServer shared;
     private ChangeCarMainMenu thiscar;
     private LocalServers broadcaster;
     public int maintainorder;
@@ -51,7 +51,7 @@ public class CreateServer : MonoBehaviour
         backbutton = GameObject.FindGameObjectWithTag("sbackbutton").GetComponent<Image>();
         left = GameObject.FindGameObjectWithTag("sleft").GetComponent<Image>();
         right = GameObject.FindGameObjectWithTag("sright").GetComponent<Image>();
-        num = GameObject.FindGameObjectWithTag("sleft").GetComponent<CreateServer>();
+        shared = GameObject.FindGameObjectWithTag("sleft").GetComponent<CreateServer>();
         startserver = GameObject.FindGameObjectWithTag("sstartserver").GetComponent<Image>();
         carimg = GameObject.FindGameObjectWithTag("scarimage").GetComponent<Image>();
         thiscar = GameObject.FindGameObjectWithTag("scarimage").GetComponent<ChangeCarMainMenu>();
@@ -67,7 +67,7 @@ public class CreateServer : MonoBehaviour
         local = GameObject.FindGameObjectWithTag("localMultiplayer").GetComponent<Image>();
         broadcaster = GameObject.Find("Broadcaster").GetComponent<LocalServers>();
         // Builds the list of unlocked cars before the arrows are used, since they index
-        // num.onlineCars.
+        // shared.onlineCars.
         checkOnlineCar(userdata.getStateCars());
     }   
     /// <summary>
@@ -76,17 +76,17 @@ public class CreateServer : MonoBehaviour
     public void onlineMultiplayer()
     {
         online.color = Color.grey;
-        num.onlinePressed = true;
+        shared.onlinePressed = true;
         message.text = "Over the Internet!";
-        num.localPressed = false;
+        shared.localPressed = false;
         local.color = Color.white;
     }
     public void localMultiplayer()
     {
         local.color = Color.grey;
-        num.localPressed = true;
+        shared.localPressed = true;
         message.text = "Same Network, Faster connection!";
-        num.onlinePressed = false;
+        shared.onlinePressed = false;
         online.color = Color.white;
     }
     /// <summary>
@@ -103,18 +103,18 @@ public class CreateServer : MonoBehaviour
             message.text = "Log: Please Enter Server Name!";
             return;
         }
-        if (!(num.onlinePressed || num.localPressed))
+        if (!(shared.onlinePressed || shared.localPressed))
         {
             message.text = "Log: Please select multiplayer mode!";
             return;
         }
-        if (num.onlinePressed)
+        if (shared.onlinePressed)
         {
             // Online hosting goes through the matchmaker; the host only starts in the
             // OnMatchCreate callback.
             network.CreateServer(servername.text);
         }
-        if (num.localPressed)
+        if (shared.localPressed)
         {
             // Set before StartHost so OnClientSceneChanged sees isLocal and starts the LAN
             // broadcast under this name.
@@ -149,15 +149,15 @@ public class CreateServer : MonoBehaviour
     {
         checkOnlineCar(userdata.getStateCars());
         left.color = Color.white;
-        if (num.maintainorder>0)
+        if (shared.maintainorder>0)
         {
-            num.maintainorder--;
-            carimg.sprite = thiscar.cars[num.onlineCars[num.maintainorder].getOrder()].getSpriteCar();
-            netcar.playerPrefab = thiscar.cars[num.onlineCars[num.maintainorder].getOrder()].getCar();
-            carname.text = namesofcars[num.onlineCars[num.maintainorder].getOrder()];
+            shared.maintainorder--;
+            carimg.sprite = thiscar.cars[shared.onlineCars[shared.maintainorder].getOrder()].getSpriteCar();
+            netcar.playerPrefab = thiscar.cars[shared.onlineCars[shared.maintainorder].getOrder()].getCar();
+            carname.text = namesofcars[shared.onlineCars[shared.maintainorder].getOrder()];
             // The order is the car's index into thiscar.cars, namesofcars and the manager's spawn
             // prefabs. It is sent as a byte, so it must stay below 256.
-            netcar.car = (byte)num.onlineCars[num.maintainorder].getOrder();
+            netcar.car = (byte)shared.onlineCars[shared.maintainorder].getOrder();
         }
     }
     public void leftDown()
@@ -171,13 +171,13 @@ public class CreateServer : MonoBehaviour
     {
         right.color = Color.white;
         checkOnlineCar(userdata.getStateCars());
-        if (num.maintainorder < num.onlineCars.Length-1)
+        if (shared.maintainorder < shared.onlineCars.Length-1)
         {
-            num.maintainorder++;
-            carimg.sprite = thiscar.cars[num.onlineCars[num.maintainorder].getOrder()].getSpriteCar();
-            netcar.playerPrefab = thiscar.cars[num.onlineCars[num.maintainorder].getOrder()].getCar();
-            carname.text = namesofcars[num.onlineCars[num.maintainorder].getOrder()];
-            netcar.car = (byte)num.onlineCars[num.maintainorder].getOrder();
+            shared.maintainorder++;
+            carimg.sprite = thiscar.cars[shared.onlineCars[shared.maintainorder].getOrder()].getSpriteCar();
+            netcar.playerPrefab = thiscar.cars[shared.onlineCars[shared.maintainorder].getOrder()].getCar();
+            carname.text = namesofcars[shared.onlineCars[shared.maintainorder].getOrder()];
+            netcar.car = (byte)shared.onlineCars[shared.maintainorder].getOrder();
         }
     }
     public void rightDown()
@@ -188,25 +188,25 @@ public class CreateServer : MonoBehaviour
     /// Copies only cars with unlocked == 1, keeping their order. Example: if cars 0, 1 and 5 are
     /// unlocked, the list has length 3 and index 2 shows car 5.
     /// </summary>
-    public void checkOnlineCar(ModelCar[] numb)
+    public void checkOnlineCar(ModelCar[] carStates)
     {
         int a = 0;
         // The first pass counts matches so the array gets its exact size.
-        for (int i = 0; i < numb.Length; i++)
+        for (int i = 0; i < carStates.Length; i++)
         {
-            if (numb[i].getUnlocked()==1)
+            if (carStates[i].getUnlocked()==1)
             {
                 a++;
             }
         }
 
-        num.onlineCars = new ModelCar[a];
+        shared.onlineCars = new ModelCar[a];
         int c = 0;
-        for (int i = 0; i < numb.Length; i++)
+        for (int i = 0; i < carStates.Length; i++)
         {
-            if (numb[i].getUnlocked() == 1)
+            if (carStates[i].getUnlocked() == 1)
             {
-                num.onlineCars[c] = new ModelCar(numb[i].getOrder(),numb[i].getUnlocked());
+                shared.onlineCars[c] = new ModelCar(carStates[i].getOrder(),carStates[i].getUnlocked());
                 c++;
             }
         }

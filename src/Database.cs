@@ -44,11 +44,11 @@ public class Database : MonoBehaviour
     private ChangeCarMainMenu carsInGame;
     public void Awake()
     {
-        GameObject[] camObjs = GameObject.FindGameObjectsWithTag("database");
+        GameObject[] databases = GameObject.FindGameObjectsWithTag("database");
         // Keeps one database object when a scene containing another one loads.
-        if (camObjs.Length > 1)
+        if (databases.Length > 1)
         {
-            Destroy(camObjs[1]);
+            Destroy(databases[1]);
         }
         DontDestroyOnLoad(this.gameObject);
         carsInGame = GameObject.FindGameObjectWithTag("selectcar").GetComponent<ChangeCarMainMenu>();

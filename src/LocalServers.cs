@@ -10,10 +10,10 @@ public class LocalServers : NetworkDiscovery
     public string sendName = string.Empty;
     private void Awake()
     {
-        GameObject[] camObjs = GameObject.FindGameObjectsWithTag("livebroadcaster");
-        if (camObjs.Length > 1)
+        GameObject[] broadcasters = GameObject.FindGameObjectsWithTag("livebroadcaster");
+        if (broadcasters.Length > 1)
         {
-            Destroy(camObjs[1]);
+            Destroy(broadcasters[1]);
         }
         DontDestroyOnLoad(this);
     }

@@ -375,13 +375,13 @@ public class StartRace : MonoBehaviour {
             // 250, displayed "01:15:250".
             int seconds = (int)time;
             int minutes = seconds / 60;
-            int finalminutes = seconds % 60;
+            int finalseconds = seconds % 60;
 
 
             float finalimili = time * 1000f;
             finalimili %= 1000f;
 
-            timeText = string.Format("{0:00}:{1:00}:{2:000}", minutes, finalminutes, finalimili);
+            timeText = string.Format("{0:00}:{1:00}:{2:000}", minutes, finalseconds, finalimili);
             timer.text = timeText;
 
         }
