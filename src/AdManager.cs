@@ -52,7 +52,7 @@ public class AdManager : MonoBehaviour {
     }
     public void showBannerAd()
     {
-        if (checkPlatform == (byte)1)
+        if (checkPlatform == 1)
         {
 
             if (!data.getIsOnline())
@@ -74,7 +74,7 @@ public class AdManager : MonoBehaviour {
 
     public void showIntersitialAd() {
 
-       if (checkPlatform == (byte)1)
+       if (checkPlatform == 1)
         {
             if (data.getIsOnline())
             {
@@ -88,7 +88,7 @@ public class AdManager : MonoBehaviour {
             }
             return;
         }
-        else if (checkPlatform == (byte)2)
+        else if (checkPlatform == 2)
         {
             if (data.startedServer)
             {
@@ -122,8 +122,8 @@ public class AdManager : MonoBehaviour {
         AdRequest request = new AdRequest.Builder().Build();
         interads[order].LoadAd(request);
 
-        if (adnum[order] == (byte)0) {
-           adnum[order]=(byte)1;
+        if (adnum[order] == 0) {
+           adnum[order]=1;
 
         }
         interads[order].OnAdClosed += HandleInterstitialClosed;
@@ -133,7 +133,7 @@ public class AdManager : MonoBehaviour {
     {
         // The wrap happens before reloading because showing an ad has already advanced interOrder
         // past the shown slot.
-        if (interOrder > (byte)4) { interOrder = (byte)0; }
+        if (interOrder > 4) { interOrder = 0; }
         requestInterstitialAD(interOrder);
     }
 

@@ -26,15 +26,15 @@ public class MyLightMap : MonoBehaviour {
         // GetKey fires every frame while held, reloading all textures on each of those frames.
         if (Input.GetKey(KeyCode.N))
         {
-            setLight((short)2);
+            setLight(2);
         }
         if (Input.GetKey(KeyCode.D))
         {
-            setLight((short)0);
+            setLight(0);
         }
         if (Input.GetKey(KeyCode.B))
         {
-            setLight((short)1);
+            setLight(1);
         }
 	}
     void initializeLights()
