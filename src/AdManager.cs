@@ -65,9 +65,7 @@ public class AdManager : MonoBehaviour {
     public void requestBannerAd()
     {
         if (!data.getIsOnline()) { return ; }
-        String unitId = "unused";
-        unitId = bannerAdNdroid; 
-        bannerAd = new BannerView(unitId, AdSize.Banner, AdPosition.Top);
+        bannerAd = new BannerView(bannerAdNdroid, AdSize.Banner, AdPosition.Top);
         AdRequest request = new AdRequest.Builder().Build();
         bannerAd.LoadAd(request);
     }
@@ -113,12 +111,10 @@ public class AdManager : MonoBehaviour {
     public void requestInterstitialAD(byte order)
     {
 
-        String unitId = "unused";
-        unitId = interIdAndroid[order];
         if (interads[order] != null) {
            interads[order].Destroy();
         }
-        interads[order] = new InterstitialAd(unitId);
+        interads[order] = new InterstitialAd(interIdAndroid[order]);
         AdRequest request = new AdRequest.Builder().Build();
         interads[order].LoadAd(request);
 

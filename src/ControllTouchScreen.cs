@@ -95,34 +95,22 @@ public class ControllTouchScreen : MonoBehaviour
         switch ((int)gear)
         {
             case 1:
-                float res = speed * mul;
-                float final = 1.0f + res;
-                soundOfCar[1].pitch = final;
+                soundOfCar[1].pitch = 1.0f + speed * mul;
                 break;
             case 2:
-                float res1 = (speed - 10) * mul + 0.3f;
-                final = 1.0f + res1;
-                soundOfCar[1].pitch = final;
+                soundOfCar[1].pitch = 1.0f + ((speed - 10) * mul + 0.3f);
                 break;
             case 3:
-                float res2 = (speed - 20) * mul + 0.7f;
-                final = 1.0f + res2;
-                soundOfCar[1].pitch = final;
+                soundOfCar[1].pitch = 1.0f + ((speed - 20) * mul + 0.7f);
                 break;
             case 4:
-                float res3 = (speed - 30) * mul + 1.0f;
-                final = 1.0f + res3;
-                soundOfCar[1].pitch = final;
+                soundOfCar[1].pitch = 1.0f + ((speed - 30) * mul + 1.0f);
                 break;
             case 5:
-                float res4 = (speed - 40) * mul + 1.4f;
-                final = 1.0f + res4;
-                soundOfCar[1].pitch = final;
+                soundOfCar[1].pitch = 1.0f + ((speed - 40) * mul + 1.4f);
                 break;
             case 6:
-                float res5 = (speed - 50) * mul + 1.8f;
-                final = 1.0f + res5;
-                soundOfCar[1].pitch = final;
+                soundOfCar[1].pitch = 1.0f + ((speed - 50) * mul + 1.8f);
                 break;
         }
 

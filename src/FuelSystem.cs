@@ -158,10 +158,8 @@ public class FuelSystem : MonoBehaviour {
     /// </summary>
     IEnumerator depositMoneyProccess(float value)
     {
-        float calculateMoney = 0;
         moneytext.text = "$ " + onlineData.money + " +" + value;
-        calculateMoney = onlineData.money + value;
-        onlineData.money = calculateMoney;
+        onlineData.money = onlineData.money + value;
         yield return new WaitForSeconds(2.2f);
 
             moneytext.text = "$ " + onlineData.money;

@@ -134,8 +134,7 @@ public class MyMatchMaker : MonoBehaviour
         if (success)
         {
             message.text = string.Empty;
-            MatchInfo hostInfo = matchInfo;
-            network.StartClient(hostInfo);
+            network.StartClient(matchInfo);
         }
         else
         {
@@ -148,10 +147,9 @@ public class MyMatchMaker : MonoBehaviour
     {
         if (success)
         {
-            MatchInfo hostInfo = matchInfo;
             // Listens on port 9000 before starting the host with the match info.
-            NetworkServer.Listen(hostInfo, 9000);
-            network.StartHost(hostInfo);
+            NetworkServer.Listen(matchInfo, 9000);
+            network.StartHost(matchInfo);
         }
         else
         {
