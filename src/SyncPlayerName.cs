@@ -43,9 +43,9 @@ public class SyncPlayerName : NetworkBehaviour {
 
     [Command] void CmdSyncNamesOnOthersPlayer() { RpcUpdateNameToOthersPlayers(); }
     [ClientRpc] void RpcUpdateNameToOthersPlayers() { setNamePlayerName(MYCAR.GetComponent<SyncPlayerName>().netId, database.getName()); playersNav.checkPlayersInGame(); }
-    private void setNamePlayerName(NetworkInstanceId connectionID,string name) {
+    private void setNamePlayerName(NetworkInstanceId carId,string name) {
 
-     PlayerINFO msg = new PlayerINFO(connectionID,name);
+     PlayerINFO msg = new PlayerINFO(carId,name);
      net.client.Send(msgSendPlayerData, msg);
     }
 
@@ -54,7 +54,7 @@ public class SyncPlayerName : NetworkBehaviour {
         PlayerINFO serverdata = msg.ReadMessage<PlayerINFO>();
         // The name is relayed only if the sender owns that netId, so a client cannot rename
         // another player's car.
-        if (!isOwnedBySender(serverdata.connID, msg.conn))
+        if (!isOwnedBySender(serverdata.carId, msg.conn))
         {
             return;
         }
@@ -78,7 +78,7 @@ public class SyncPlayerName : NetworkBehaviour {
         for (int i = 0; i < cars.Length; i++)
         {
             // A netId that matches no object tagged car is ignored.
-            if (cars[i].GetComponent<SyncPlayerName>().netId == msgread.connID)
+            if (cars[i].GetComponent<SyncPlayerName>().netId == msgread.carId)
             {
                 cars[i].transform.Find("CenterOffMass/CameraFollow/PlayerName/Name").GetComponent<TextMesh>().text = msgread.name;
 
@@ -90,7 +90,7 @@ public class SyncPlayerName : NetworkBehaviour {
 
     private class PlayerINFO : MessageBase
     {
-        public NetworkInstanceId connID;
+        public NetworkInstanceId carId;
         public string name;
         /// <summary>
         /// ReadMessage requires a parameterless constructor.
@@ -99,21 +99,21 @@ public class SyncPlayerName : NetworkBehaviour {
         {
             
         }
-        public PlayerINFO(NetworkInstanceId conID,string playername)
+        public PlayerINFO(NetworkInstanceId id,string playername)
         {
-            connID = conID;
+            carId = id;
             name = playername;
         }
         public override void Serialize(NetworkWriter writer)
         {
             // Deserialize must read in this same order: the netId, then the name.
-            writer.Write(this.connID);
+            writer.Write(this.carId);
             writer.Write(this.name);
         }
 
         public override void Deserialize(NetworkReader reader)
         {
-            connID = reader.ReadNetworkId();
+            carId = reader.ReadNetworkId();
             name = reader.ReadString();
         }
     }

@@ -93,22 +93,22 @@ public class InfectedNetworkMessages  : MonoBehaviour {
 		GameObject[] car = GameObject.FindGameObjectsWithTag("car");
 
 		if (msg.msgType == msgJoinGame) {
-			bool isTheReHost = false;
+			bool isThereHost = false;
 
 			JoinGame nMessage = msg.ReadMessage <JoinGame>();
 
 			for(int i = 0; i < car.Length; i++){
 				if(car[i].GetComponent<InfectedPlayer>().getIsHost()){
-					isTheReHost = true;
+					isThereHost = true;
 				}
 			}
 
 			for(int i = 0; i < car.Length; i++){
 				if(nMessage.player == car[i].GetComponent<PlayerInfoOnline>().netId){
-					if(isTheReHost){
+					if(isThereHost){
 						car[i].GetComponent<InfectedPlayer>().joinTheGame(true, false);
 					}
-					else if(!isTheReHost){
+					else if(!isThereHost){
 						car[i].GetComponent<InfectedPlayer>().joinTheGame(true, true);
 					}
 					uiControl.updateList();
